@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Txt_Help_gui : MonoBehaviour
+{
+}
