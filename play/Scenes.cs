@@ -12,6 +12,7 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.AddScene("fasthit", FastHit);
+        Engine.AddScene("worker", Worker);
     }
 
     // ---------- parts the scenes share ----------
@@ -104,5 +105,41 @@ public static partial class Scenes
             Add<Basic_anim>(c);
             Add<fast_hit>(c, f => f.mat = mat);
         }
+    }
+
+    // ---------- worker: the worker and the order interface ----------
+
+    static void Worker()
+    {
+        Manager("worker");
+        Easy();
+        MainCamera(new Vector3(0, 20, -20));
+        Add<BoxCollider>(Obj("Ground", new Vector3(0, -0.5f, 0)), b => b.size = new Vector3(100, 1, 100));
+        GameObject Place(string name, float x, float z)
+        {
+            GameObject g = Obj(name, new Vector3(x, 1, z));
+            Add<BoxCollider>(g, b => { b.size = new Vector3(2, 2, 2); b.isTrigger = true; });
+            return g;
+        }
+        GameObject town = Place("Town", 0, 0), gold = Place("Gold", 15, 0), wood = Place("Wood", -15, 0);
+        GameObject w = Obj("Worker", new Vector3(0, 1, -10));
+        Add<Animator>(w, a => { for (int i = 0; i < 3; i++) a.SetLayerWeight(i, i == 0 ? 1 : 0); });
+        Add<CharacterController>(w);
+        Add<cible>(w);
+        Add<info>(w, i => { i.bot = true; i.team = 0; });
+        Add<deplace>(w, d => { d.automatique = true; d.speed_rotation = 10; });
+        Add<paysan>(w, p => { p.town = town; p.gold = gold; p.wood = wood; });
+        Add<work>(w, k => k.op = new List<work.Option>
+        {
+            new work.Option { img = new Sprite(), invo = work.Do.go_gold },
+            new work.Option { img = new Sprite(), invo = work.Do.go_wood },
+        });
+        GameObject ui = Obj("interfac");
+        Add<Canvas>(ui);
+        Add<interfac>(ui, f => f.op = Enumerable.Range(0, 2).Select(i =>
+        {
+            GameObject b = Obj("Option" + i, default, ui.transform);
+            return new interfac.Option { bb = Add<Button>(b), img = Add<Image>(b), txt_money = Label("txt_money", b.transform) };
+        }).ToList());
     }
 }
