@@ -13,6 +13,7 @@ public static partial class Scenes
     {
         Engine.AddScene("fasthit", FastHit);
         Engine.AddScene("worker", Worker);
+        Engine.AddScene("dungeon", Dungeon);
     }
 
     // ---------- parts the scenes share ----------
@@ -141,5 +142,23 @@ public static partial class Scenes
             GameObject b = Obj("Option" + i, default, ui.transform);
             return new interfac.Option { bb = Add<Button>(b), img = Add<Image>(b), txt_money = Label("txt_money", b.transform) };
         }).ToList());
+    }
+
+    // ---------- dungeon: the dungeon level ----------
+
+    static void Dungeon()
+    {
+        Manager("dungeon").inlevel = 2;
+        GameObject car = Prefab("car");
+        Add<info>(car);
+        Easy().car_prefab = car;
+        GameObject d = Obj("Dungeon", new Vector3(100, 0, 0));
+        GameObject builder = Obj("Builder", default, d.transform);
+        Add<DungeonArchitect.DungeonConfig>(builder);
+        Camera cam = MainCamera(default);
+        cam.transform.SetParent(d.transform, false);
+        cam.transform.localPosition = new Vector3(0, 10, -20);
+        Add<Cam_follow>(cam.gameObject);
+        Add<MyDungean>(d, m => { m.dungeon = Add<DungeonArchitect.Dungeon>(builder); m.parent = builder.transform; });
     }
 }
