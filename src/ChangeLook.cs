@@ -41,5 +41,6 @@ public class ChangeLook : MonoBehaviour
     {
         slide.maxValue = mat.Count - 1;
         slide.value = inmat;
+        Debug.Log("look " + mat[inmat].name);
     }
 }

@@ -35,11 +35,24 @@ public class Menu : MonoBehaviour
         {
             p.nitro++;
         }
+        say();
+    }
+
+    /// <summary>
+    /// Logs what the menu's buttons change.
+    /// </summary>
+    void say()
+    {
+        GameManager g = GameManager.me;
+        Debug.Log("perso " + g.inperso + " speed " + g.perso[g.inperso].speed + " nitro " + g.perso[g.inperso].nitro
+            + ", money " + g.money + ", gemme " + g.gemme + ", weapon " + g.inweapon);
     }
 
     public void Golevel()
     {
-        SceneManager.LoadScene(GameManager.me.LevelTable[GameManager.me.inlevel % GameManager.me.LevelTable.Length]);
+        string level = GameManager.me.LevelTable[GameManager.me.inlevel % GameManager.me.LevelTable.Length];
+        Debug.Log("level " + GameManager.me.inlevel + ": " + level);
+        SceneManager.LoadScene(level);
     }
 
     public void GolevelNumber(int n)
@@ -58,11 +71,13 @@ public class Menu : MonoBehaviour
     public void Gauche()
     {
         GameManager.me.inperso = (GameManager.me.inperso + GameManager.me.perso.Count - 1) % GameManager.me.perso.Count;
+        say();
     }
 
     public void Droite()
     {
         GameManager.me.inperso = (GameManager.me.inperso + 1) % GameManager.me.perso.Count;
+        say();
     }
 
     /// <summary>
@@ -88,6 +103,7 @@ public class Menu : MonoBehaviour
             GameManager.me.gemme -= b.cost;
         }
         GameManager.me.inweapon = b.type;
+        say();
     }
 
     public void Buy_all(string name)
@@ -102,6 +118,7 @@ public class Menu : MonoBehaviour
         {
             GameManager.me.gemme += b.cost;
         }
+        say();
     }
 
     public void Pooandplay()
