@@ -12,6 +12,7 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.AddScene("fasthit", FastHit);
+        Engine.AddScene("Menu", MenuScene);
     }
 
     // ---------- parts the scenes share ----------
@@ -104,5 +105,52 @@ public static partial class Scenes
             Add<Basic_anim>(c);
             Add<fast_hit>(c, f => f.mat = mat);
         }
+    }
+
+    // ---------- Menu: the menu ----------
+
+    static bouton Bouton(string name, bouton.Do doo, bouton.Make by = bouton.Make.stringg) =>
+        Add<bouton>(Obj(name), b => { b.doo = doo; b.by = by; });
+
+    static void MenuScene()
+    {
+        GameManager m = Manager("fasthit", "football", "fighter", "car", "moba", "dungeon");
+        m.money = 250;
+        m.gemme = 20;
+        m.sendnotification = true;
+        m.IDGame = "com.games.fighter";
+        m.ShareTexture = new Texture2D(512, 512) { name = "share" };
+        m.weapon = new[] { "sword", "axe", "spear" }.Select(n => new GameManager.Weapon { iam = Prefab(n) }).ToList();
+        Sounds();
+        MainCamera(new Vector3(0, 0, -10));
+        Add<Menu>(Obj("Menu"));
+        foreach (bouton.Do d in new[] { bouton.Do.Golevel, bouton.Do.Gauche, bouton.Do.Droite, bouton.Do.Facebook,
+            bouton.Do.Tweeter, bouton.Do.ThisGame, bouton.Do.Pooandplay })
+            Bouton(d.ToString(), d);
+        Bouton("2", bouton.Do.GolevelNumber, bouton.Make.intt);
+        bouton buy = Bouton("Buy", bouton.Do.Buy);
+        buy.cost = 50;
+        buy.Money_type = Menu.Money_type.money;
+        buy.type = 2;
+        Bouton("Boost", bouton.Do.Boost, bouton.Make.boost).Boost_type = Menu.Boost_type.speed;
+        Bouton("BuyInapp", bouton.Do.BuyInapp).cost = 100;
+        GameObject bonus = Obj("Bonus");
+        Add<Image>(bonus);
+        Add<Button>(bonus);
+        Add<btevent>(bonus, b => b.son = Sonnore.bonus);
+        Add<ShareSocial>(Obj("ShareSocial"), s => s.basetext = "Play with me");
+        Add<ChangeLook>(Obj("ChangeLook"), c => c.mat = Materials("white", "red", "blue").ToList());
+        GameObject root = Obj("Root");
+        Add<SkinnedMeshRenderer>(root);
+        Add<MeshRenderer>(Obj("mask", default, root.transform));
+        Add<fast_button>(Obj("Shop"), f =>
+        {
+            f.buymask = Add<Button>(Obj("buymask", default, f.transform));
+            f.buycolor = Add<Button>(Obj("buycolor", default, f.transform));
+            f.slid = Add<Slider>(Obj("slider", default, f.transform));
+            f.root = root;
+        });
+        Add<Sactive>(Obj("Sactive"), s => s.atstart = Sactive.Do.pow);
+        Add<Reactive>(Obj("Reactive"));
     }
 }
