@@ -12,6 +12,7 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.AddScene("fasthit", FastHit);
+        Engine.AddScene("moba", Moba);
     }
 
     // ---------- parts the scenes share ----------
@@ -104,5 +105,72 @@ public static partial class Scenes
             Add<Basic_anim>(c);
             Add<fast_hit>(c, f => f.mat = mat);
         }
+    }
+
+    // ---------- moba: the two-team battle ----------
+
+    /// <summary>A unit prefab: an agent with its body and animator.</summary>
+    static GameObject Unit(string name)
+    {
+        GameObject u = Prefab(name);
+        Add<NavMeshAgent>(u);
+        Add<Rigidbody>(u, r => r.useGravity = false);
+        Add<Animator>(u);
+        Add<Mobu>(u);
+        return u;
+    }
+
+    static void Moba()
+    {
+        GameManager gm = Manager("moba");
+        gm.atk = 20;
+        gm.def = 10;
+        gm.item_stuff = new List<int> { 0, 1 };
+        easy e = Easy();
+        e.hit_pos = Obj("hit_pos", new Vector3(0, 0, -1)).transform;
+        e.Particule_One = new List<GameObject> { Obj("hit_fx"), Obj("shot_fx") };
+        foreach (GameObject p in e.Particule_One) Add<ParticleSystem>(p);
+        Sounds();
+        Add<move_cam>(MainCamera(new Vector3(0, 20, -25)).gameObject, c => c.maxx = new Vector2(-20, 20));
+        Obj("PLAYER", new Vector3(0, 0, -1));
+        Obj("FLAG BOSS", new Vector3(0, 0, 1));
+        for (int i = -1; i <= 1; i += 2)
+        {
+            Obj("spawn", new Vector3(i * 5, 0, -8), null, "Respawn");
+            Obj("spawn", new Vector3(i * 5, 0, 8), null, "Finish");
+        }
+        Transform ui = Add<Canvas>(Obj("Canvas")).transform;
+        foreach (var (name, doo) in new[] { ("Def", doEvent.dodef), ("Boost", doEvent.doboost) })
+        {
+            GameObject b = Obj(name, default, ui);
+            Add<Image>(b);
+            Add<Button>(b);
+            Add<btevent>(b, t => { t.doo = doo; t.son = Sonnore.boost; });
+        }
+        GameObject grenade = Prefab("grenade");
+        Add<ggrenade>(grenade);
+        Add<moba>(Obj("moba"), m =>
+        {
+            m.Count_Unit = 5;
+            m.team = new List<moba.Team>();
+            foreach (string side in new[] { "blue", "red" })
+                m.team.Add(new moba.Team
+                {
+                    txt_score = Label("score_" + side, ui, "0"),
+                    all = new List<GameObject>(),
+                    unit = new List<GameObject> { Unit(side) },
+                    basic = new List<Basic_anim>(),
+                });
+            m.obj = new List<GameObject> { Unit("boss"), Unit("titan") };
+            m.change = new ChangeLook[2];
+            for (int i = 0; i < 2; i++)
+            {
+                GameObject b = Obj("Boss" + i, default, ui);
+                Add<Image>(b);
+                m.change[i] = Add<ChangeLook>(b);
+            }
+            m.boss_life = new GameObject[2];
+            m.grenadier = grenade;
+        });
     }
 }

@@ -249,10 +249,11 @@ public class moba : MonoBehaviour
             so.transform.position, so.transform.rotation);
 
         gg.SendMessage("Set_Boss", t, SendMessageOptions.DontRequireReceiver);
+        gg.SendMessage("Set_Team", 0, SendMessageOptions.DontRequireReceiver);
         gg.SetActive(true);
         boss_life[t] = gg;
         change[t].GetComponent<Image>().color = new Color(1, 1, 1, 0.5f);
-        team[t].all.Add(gg);
+        team[0].all.Add(gg);
     }
 
     public void create_fleche(int t)
