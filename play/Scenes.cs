@@ -12,6 +12,7 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.AddScene("fasthit", FastHit);
+        Engine.AddScene("car", Car);
     }
 
     // ---------- parts the scenes share ----------
@@ -104,5 +105,77 @@ public static partial class Scenes
             Add<Basic_anim>(c);
             Add<fast_hit>(c, f => f.mat = mat);
         }
+    }
+
+    // ---------- car: the car run over the endless world ----------
+
+    static void Car()
+    {
+        Manager("car");
+        easy e = Easy();
+        // A part of the end screen that hides itself, the round being finished when it starts.
+        Add<Sactive>(Obj("Go", default, e.ending.transform), a => a.atstart = Sactive.Do.isfinish);
+        GameObject Box(string name, Vector3 at, Vector3 size)
+        {
+            GameObject g = Obj(name, at);
+            Add<BoxCollider>(g, b => b.size = size);
+            return g;
+        }
+        // The ground, with a ramp the wheels climb (lower than their radius) and a wall behind the start.
+        Box("Ground", new Vector3(500, -0.5f, 0), new Vector3(1200, 1, 20));
+        Box("Ramp", new Vector3(45, 0.45f, 0), new Vector3(10, 0.9f, 8));
+        Box("Wall", new Vector3(-6, 2, 0), new Vector3(1, 4, 20));
+        Box("Finish", new Vector3(150, 2, 0), new Vector3(2, 4, 20)).GetComponent<BoxCollider>().isTrigger = true;
+        Obj("FIX");
+
+        GameObject car = Box("Car", new Vector3(0, 1.5f, 0), new Vector3(1.6f, 0.6f, 3));
+        car.transform.rotation = Quaternion.Euler(0, 90, 0);
+        Add<Rigidbody>(car, r => r.mass = 1000);
+        foreach (Vector3 w in new[] { new Vector3(-0.8f, -0.5f, 1.2f), new Vector3(0.8f, -0.5f, 1.2f), new Vector3(-0.8f, -0.5f, -1.2f), new Vector3(0.8f, -0.5f, -1.2f) })
+            Add<WheelCollider>(Obj("Wheel", w, car.transform), c => c.radius = 1);
+        GameObject vroum = Prefab("vroum");
+        Add<FlipCar>(car, f =>
+        {
+            f.drive = Add<WheelDrive>(car);
+            f.vroum = Add<AudioSource>(vroum);
+            f.curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(2, 100));
+            f.rotation_speed = 4;
+            f.vector_rotation = new Vector3(0, 0, -1);
+        });
+        e.car = e.player = e.iam = car;
+
+        GameObject world = Obj("World");
+        var types = new List<Universe.ObjectType>();
+        var pool = Add<PoolingSystem>(Obj("Pool"));
+        foreach (var (name, chance) in new[] { ("Tree", 0.5f), ("Rock", 0.3f) })
+        {
+            GameObject p = Prefab(name);
+            pool.prefabs.Add(p);
+            types.Add(new Universe.ObjectType { name = name, transform = p.transform, chance = chance });
+        }
+        Add<Universe>(Obj("Universe", default, car.transform), u =>
+        {
+            u.objectTypes = types;
+            u.use_pool = true;
+            u.paret = world;
+            u.gridSize = new Vector3(6, 1, 1);
+            u.spawnDistance = new Vector3(10, 5, 5);
+            u.originOffset = new Vector3(20, -1.5f, 10);
+            u.endlessAlongY = u.endlessAlongZ = false;
+        });
+
+        Add<Cam_follow>(MainCamera(new Vector3(-10, 6, 0)).gameObject);
+        Transform hud = Add<Canvas>(Obj("HUD")).transform;
+        new GameObject("Needle", typeof(RectTransform)) { tag = "Fast" }.transform.SetParent(hud, false);
+        Add<CountdownTimer>(Obj("Timer", default, hud), t => { t.start_time = 30; t.txt = Label("Time", hud); });
+
+        Camera map = Add<Camera>(Obj("MapCam", new Vector3(0, 30, 0)));
+        Add<UpdateFake_RenderTexture>(map.gameObject, u => { u.cam = map; u.tex = new RenderTexture(128, 128, 16); });
+        follow f = Add<follow>(map.gameObject, m => { m.target = car.transform; m.offset = new Vector3(0, 30, 0); });
+        Add<fastvelocity>(Obj("Pace"), v => { v.grow = true; v.mono = f; v.value_transform = new Vector3(4, 0, 0); });
+        Add<ondistance>(Obj("Lionne", new Vector3(0, 0, 5)));
+        GameObject glow = Obj("Glow", new Vector3(5, 1, -5));
+        Add<MeshRenderer>(glow, r => r.sharedMaterial = new Material("glow"));
+        Add<materialemision>(glow);
     }
 }
