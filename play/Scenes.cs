@@ -12,6 +12,7 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.AddScene("fasthit", FastHit);
+        Engine.AddScene("evo", Evo);
     }
 
     // ---------- parts the scenes share ----------
@@ -104,5 +105,114 @@ public static partial class Scenes
             Add<Basic_anim>(c);
             Add<fast_hit>(c, f => f.mat = mat);
         }
+    }
+
+    // ---------- evo: dinosaur eggs, merges, income, shop and boss ----------
+
+    static GameObject Piece(string name, string tag = "Player")
+    {
+        GameObject g = Prefab(name);
+        g.tag = tag;
+        Add<SpriteRenderer>(g, r => r.sprite = new Sprite());
+        return g;
+    }
+
+    static List<int> Seven(int v) => Enumerable.Repeat(v, 7).ToList();
+
+    static void Evo()
+    {
+        Manager("evo");
+        Easy();
+        MainCamera(new Vector3(-10, 0, -7));
+        GameObject ui = Obj("Canvas_info");
+        Add<Canvas>(ui);
+        GameObject cu = Prefab("Canvas_unit");
+        Add<Slider>(Obj("slider", default, cu.transform));
+        GroupUi life = Add<GroupUi>(Obj("life", default, cu.transform));
+        for (int i = 0; i < 3; i++) Obj("heart" + i, default, life.transform);
+        Add<WorldPositionUI>(cu, w =>
+        {
+            w.txt_star = Label("txt_star", cu.transform);
+            w.txt_life = Label("txt_life", cu.transform);
+            w.txt_def = Label("txt_def", cu.transform);
+        });
+        GameObject dmg = Prefab("txt_dmg");
+        TextMesh tm = Add<TextMesh>(dmg);
+        Add<Txt>(dmg, t => t.txt = tm);
+        Add<evo>(Obj("evo"), e =>
+        {
+            e.block_pos = new[] { -10, 0, 10 }.Select(x => Add<BoxCollider>(Obj("zone" + x, new Vector3(x, 0, 0)), b => b.size = new Vector3(8, 6, 2))).ToArray();
+            GameObject egg = Piece("egg");
+            Add<Animation>(egg);
+            Add<oeuf>(egg, o => o.fix_scale = Vector3.one);
+            e.oeuf = new List<GameObject> { egg };
+            e.dino = Enumerable.Range(0, 7).Select(k => new evo.all
+            {
+                unit = Enumerable.Range(1, 4).Select(l =>
+                {
+                    GameObject d = Piece("dino" + k + "_" + l);
+                    Add<unit>(d, u => { u.iam = k; u.lvl = l; u.typ = unit.type.dino; });
+                    return d;
+                }).ToList()
+            }).ToList();
+            GameObject meal = Piece("food");
+            Add<food>(meal, f => f.spr = new List<Sprite> { new Sprite() });
+            e.food = new List<GameObject> { meal };
+            e.boss = Enumerable.Range(0, 2).Select(i =>
+            {
+                GameObject b = Piece("boss" + i, "Untagged");
+                Add<gBoss>(b, g => { g.fix_scale = Vector3.one; g.offset_gui = Vector3.up; });
+                return b;
+            }).ToList();
+            e.Canvas_info = ui;
+            e.Canvas_unit = cu;
+            e.txt_fire = Label("txt_fire", ui.transform);
+            e.txt_gem = Label("txt_gem", ui.transform);
+            e.obj_backround = Add<Image>(Obj("background", default, ui.transform));
+            e.backround = new List<Sprite> { new Sprite(), new Sprite() };
+            e.decor = (RectTransform)new GameObject("decor", typeof(RectTransform)).transform;
+            e.menu_buy = Obj("menu_buy", default, ui.transform);
+            e.menu_craft = Obj("menu_craft", default, ui.transform);
+            e.menu_option = Obj("menu_option", default, ui.transform);
+            e.Menu_all = new List<GameObject> { e.menu_buy, e.menu_craft, e.menu_option };
+            foreach (var (name, iam) in new[] { ("buy_egg", 0), ("buy_dino", 2), ("buy_food", 3) })
+            {
+                GameObject g = Obj(name, default, e.menu_buy.transform);
+                Add<Text>(g);
+                Txtevo t = Add<Txtevo>(g, x => { x.iam = iam; x.oeuf = iam == 0; x.txt_lvl = Label("lvl", g.transform); });
+                Button bt = Add<Button>(g);
+                bt.onClick.AddListener(t.buy);
+                bt.onClick.AddListener(() => e.buy(iam));
+            }
+            e.Menu_atk = Obj("Menu_atk", default, ui.transform);
+            e.icon = Add<Image>(Obj("icon", default, e.Menu_atk.transform));
+            e.txtlvl = Label("txtlvl", e.Menu_atk.transform);
+            e.txtvie = Label("txtvie", e.Menu_atk.transform);
+            e.txtdef = Label("txtdef", e.Menu_atk.transform);
+            e.son_base = new List<AudioSource> { Sound("son_base", e.transform) };
+            e.son_buy = Sound("son_buy", e.transform);
+            e.son_atk = Sound("son_atk", e.transform);
+            e.son_win = Sound("son_win", e.transform);
+            e.son_food = Sound("son_food", e.transform);
+            e.explo = Prefab("explo");
+            e.magi = Prefab("magi");
+            e.super = Prefab("super");
+            e.obj_coffre = Prefab("obj_coffre");
+            e.loot_gem = Prefab("loot_gem");
+            e.txt_dmg = dmg;
+            e.test = Obj("test");
+            e.food_pos = Obj("food_pos", new Vector3(8, 2, 0));
+            e.dino_pos = Enumerable.Range(0, 7).Select(k => Obj("dino_pos" + k, new Vector3(7 + k, -2.5f, 0))).ToList();
+            Obj("boss_spot", new Vector3(12, 1.5f, 0), null, "Finish");
+            e.fire_by_lvl = Enumerable.Range(1, 7).Select(k => (float)k).ToList();
+            e.cost_buy = Seven(0);
+            e.cost_lvl = Seven(0);
+            e.bigdef = Seven(0);
+            e.biglife = Seven(20);
+            e.bigone = new List<GameObject>(new GameObject[7]);
+            e.lvl = new List<int>();
+            e.igot_dino = new List<int>();
+            e.igot_lvl = new List<int>();
+        });
     }
 }
