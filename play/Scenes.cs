@@ -47,7 +47,7 @@ public static partial class Scenes
 
     static AudioSource Sound(string name, Transform parent) => Add<AudioSource>(Obj(name, default, parent));
 
-    static Camera MainCamera(Vector3 position) => Add<Camera>(Obj("Main Camera", position, null, "MainCamera"));
+    static Camera MainCamera(Vector3 position) => Add<Camera>(Obj("MainCamera", position, null, "MainCamera"));
 
     static Material[] Materials(params string[] names) => names.Select(n => new Material(n)).ToArray();
 

@@ -30,7 +30,7 @@ public class CarTests
         Assert.NotEmpty(Cells(false));
         Assert.True(Game.Get<Camera>("MapCam").renders > 50);
         Assert.NotEqual(default, Game.Get<materialemision>("Glow").mat.GetColor("_EmissionColor"));
-        Assert.True(Engine.Find("Main Camera").transform.position.x < Car().transform.position.x);
+        Assert.True(Engine.Find("MainCamera").transform.position.x < Car().transform.position.x);
         Game.Do("key b\nrun 5");
         Assert.Equal(2, Sounds().Length);
     }
