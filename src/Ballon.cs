@@ -207,6 +207,7 @@ public class Ballon : MonoBehaviour
             Son_Shoot.Play();
         }
         follower = true;
+        follow = null;
         ready = true;
         rig.isKinematic = false;
        

@@ -52,6 +52,7 @@ public class FootBall_Team : MonoBehaviour
     {
         ff = why;
         ball.restart();
+        ball.rig.isKinematic = true;
         foreach (Fast_Replace r in FindObjectsOfType<Fast_Replace>())
         {
             r.Replace();
