@@ -12,6 +12,7 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.AddScene("fasthit", FastHit);
+        Engine.AddScene("football", Football);
     }
 
     // ---------- parts the scenes share ----------
@@ -103,6 +104,58 @@ public static partial class Scenes
             Add<NavMeshAgent>(c);
             Add<Basic_anim>(c);
             Add<fast_hit>(c, f => f.mat = mat);
+        }
+    }
+
+    // ---------- football: the match and its end screen ----------
+
+    static void Football()
+    {
+        Manager(Enumerable.Repeat("football", 10).ToArray());
+        Easy();
+        MainCamera(new Vector3(0, 20, -25));
+        Add<FootBall_Team>(Obj("FootBall_Team"));
+        Add<sport>(Obj("sport"));
+        Transform hud = Add<Canvas>(Obj("HUD")).transform;
+        Collider Zone(string name, string tag, float x, float z, float w, float d) =>
+            Add<BoxCollider>(Obj(name, new Vector3(x, 1, z), null, tag), c => { c.size = new Vector3(w, 3, d); c.isTrigger = true; });
+        GameObject ball = Obj("Ball", new Vector3(0, 0.5f, 0));
+        Add<Rigidbody>(ball, r => r.isKinematic = true);
+        Add<SphereCollider>(ball);
+        Add<Ballon>(ball, b =>
+        {
+            b.wait_for_start = 1;
+            b.speed = 50;
+            b.boost = 10;
+            b.Max_Collide = 1;
+            b.lookat = Obj("lookat", new Vector3(0, 0.5f, 21)).transform;
+            b.sightLine = Add<LineRenderer>(Obj("sightLine"));
+            b.b1 = Zone("Goal1", "Goal1", 0, -21, 6, 2);
+            b.b2 = Zone("Goal2", "Goal2", 0, 21, 6, 2);
+            b.T1 = Label("T1", hud, "0");
+            b.T2 = Label("T2", hud, "0");
+            b.Image_But = Obj("Image_But", default, hud);
+            b.Image_But.SetActive(false);
+            b.Son_Hit = Sound("Son_Hit", b.transform);
+            b.Son_Shoot = Sound("Son_Shoot", b.transform);
+            b.Son_Goal = Sound("Son_Goal", b.transform);
+            b.action_shoot = new UnityEngine.Events.UnityEvent();
+            b.action_resest = new UnityEngine.Events.UnityEvent();
+        });
+        Zone("Corner1", "Untagged", 0, 23.5f, 30, 2);
+        Zone("Corner2", "Untagged", 0, -23.5f, 30, 2);
+        Zone("TOUCHE", "Untagged", -16, 0, 2, 50);
+        Zone("TOUCHE", "Untagged", 16, 0, 2, 50);
+        for (int i = 0; i < 4; i++)
+        {
+            int team = i / 2;
+            GameObject p = Obj("P" + (i + 1), new Vector3(i % 2 == 0 ? -4 : 4, 1, team == 0 ? -6 : 8), null, team == 0 ? "Player" : "GameController");
+            p.transform.rotation = Quaternion.Euler(0, team * 180, 0);
+            Add<CharacterController>(p);
+            Add<SphereCollider>(p, c => { c.isTrigger = true; c.radius = 1; });
+            Basic_anim a = Add<Basic_anim>(p, x => { x.team = team; x.Target = ball; });
+            Add<Fast_Replace>(p);
+            if (i == 0) Add<console>(Label("console", hud).gameObject, c => { c.tt = c.GetComponent<Text>(); c.basic = a; });
         }
     }
 }
