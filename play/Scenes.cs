@@ -52,10 +52,13 @@ public static partial class Scenes
 
     static Material[] Materials(params string[] names) => names.Select(n => new Material(n)).ToArray();
 
-    /// <summary>Progress and settings, with one level per name of the level table.</summary>
-    static GameManager Manager(params string[] levels) => Add<GameManager>(Obj("GameManager"), m =>
+    /// <summary>The game's levels, in the order a win moves on through them.</summary>
+    static readonly string[] levels = { "football", "fighter", "car", "moba", "fasthit", "evo", "worker", "dungeon" };
+
+    /// <summary>Progress and settings, the same in every scene (the save holds a best score and stars per level).</summary>
+    static GameManager Manager() => Add<GameManager>(Obj("GameManager"), m =>
     {
-        m.LevelTable = levels;
+        m.LevelTable = (string[])levels.Clone();
         m.lvl = new List<int>(new int[levels.Length]);
         m.lvl_star = new List<int>(new int[levels.Length]);
         m.perso = new List<GameManager.Perso> { new GameManager.Perso(), new GameManager.Perso(), new GameManager.Perso() };
@@ -98,7 +101,7 @@ public static partial class Scenes
 
     static void FastHit()
     {
-        Manager("fasthit");
+        Manager();
         Easy();
         Sounds();
         MainCamera(new Vector3(0, 5, -10));
@@ -118,7 +121,7 @@ public static partial class Scenes
 
     static void Worker()
     {
-        Manager("worker");
+        Manager();
         Easy();
         MainCamera(new Vector3(0, 20, -20));
         Add<BoxCollider>(Obj("Ground", new Vector3(0, -0.5f, 0)), b => b.size = new Vector3(100, 1, 100));
@@ -154,7 +157,7 @@ public static partial class Scenes
 
     static void Dungeon()
     {
-        Manager("dungeon").inlevel = 2;
+        Manager().inlevel = 2;
         GameObject car = Prefab("car");
         Add<info>(car);
         Easy().car_prefab = car;
@@ -175,7 +178,7 @@ public static partial class Scenes
 
     static void MenuScene()
     {
-        GameManager m = Manager("fasthit", "football", "fighter", "car", "moba", "dungeon");
+        GameManager m = Manager();
         m.money = 250;
         m.gemme = 20;
         m.sendnotification = true;
@@ -230,7 +233,7 @@ public static partial class Scenes
 
     static void Moba()
     {
-        GameManager gm = Manager("moba");
+        GameManager gm = Manager();
         gm.atk = 20;
         gm.def = 10;
         gm.item_stuff = new List<int> { 0, 1 };
@@ -286,7 +289,7 @@ public static partial class Scenes
 
     static void Fighter()
     {
-        GameManager m = Manager("fighter");
+        GameManager m = Manager();
         m.weapon = new[] { "Sword", "Axe" }.Select(n => new GameManager.Weapon { iam = Prefab(n) }).ToList();
         // Boss, Bot, Player: life then attack, each a base and a growth per level
         float[] st = { 3, 1, 2, 1, 2, 1, 1, 0.5f, 10, 2, 1, 0.5f };
@@ -356,7 +359,7 @@ public static partial class Scenes
 
     static void Car()
     {
-        Manager("car");
+        Manager();
         easy e = Easy();
         // A part of the end screen that hides itself, the round being finished when it starts.
         Add<Sactive>(Obj("Go", default, e.ending.transform), a => a.atstart = Sactive.Do.isfinish);
@@ -437,7 +440,7 @@ public static partial class Scenes
 
     static void Evo()
     {
-        Manager("evo");
+        Manager();
         Easy();
         MainCamera(new Vector3(-10, 0, -7));
         GameObject ui = Obj("Canvas_info");
@@ -536,7 +539,7 @@ public static partial class Scenes
 
     static void Football()
     {
-        Manager(Enumerable.Repeat("football", 10).ToArray());
+        Manager();
         Easy();
         MainCamera(new Vector3(0, 20, -25));
         Add<FootBall_Team>(Obj("FootBall_Team"));

@@ -127,7 +127,7 @@ public class FootballTests
         Game.Do("run 60\npress Home\npress Retry\nrun 1");
         Assert.Contains("Change Scene", Game.Log.ToString());
         Assert.Contains("Change Reload", Game.Log.ToString());
-        Assert.Equal(0, Ball.scor1);
+        Assert.Equal("fighter", Engine.scene);
         Assert.Null(Engine.Find("Ending(Clone)"));
     }
 }

@@ -39,8 +39,8 @@ public class MenuTests
         Assert.True(Engine.Find("Reactive").activeSelf);
         Assert.Equal(1, Sonman.me.sonnore[(int)Sonnore.bonus].plays);
         Game.Do("press Golevel\nrun 1");
-        Assert.Equal("fasthit", Engine.scene);
-        Assert.NotNull(Engine.Find("C1"));
+        Assert.Equal("football", Engine.scene);
+        Assert.NotNull(Engine.Find("Ball"));
     }
 
     [Fact]
@@ -94,7 +94,7 @@ public class MenuTests
         Gm.inlevel = Gm.LevelTable.Length;
         Game.Do("press Pooandplay\nrun 1");
         Assert.Contains("Addme: no ad shown", Game.Log.ToString());
-        Assert.Equal("fasthit", Engine.scene);
+        Assert.Equal("football", Engine.scene);
     }
 
     [Fact]
