@@ -9,7 +9,6 @@ namespace UnityEngine.AI
         public Vector3 destination { get; private set; }
         public bool hasPath { get; private set; }
         public Vector3 velocity { get; private set; }
-        public float remainingDistance => hasPath ? Flat(destination - transform.position).magnitude : 0f;
 
         static Vector3 Flat(Vector3 v) => new Vector3(v.x, 0, v.z);
 

@@ -18,7 +18,6 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         public int fullPathHash, shortNameHash;
-        public bool IsName(string name) => Animator.StringToHash(name) == shortNameHash || Animator.StringToHash(name) == fullPathHash;
     }
 
     public class Animator : Behaviour
@@ -51,11 +50,7 @@ namespace UnityEngine
             if (value) Play(name);
             else if (current == name) Play(entry);
         }
-        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && (bool)v;
         public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) ? (float)v : 0f;
-        public void SetInteger(string name, int value) => parameters[name] = value;
-        public void SetTrigger(string name) => Play(name);
 
         public void Play(string name)
         {

@@ -305,8 +305,6 @@ namespace UnityEngine
             timers.Add(new Timer { owner = owner, method = method, at = Time.time + time, rate = rate });
         internal static void CancelInvoke(MonoBehaviour owner, string method) =>
             timers.RemoveAll(t => t.owner == (object)owner && (method == null || t.method == method));
-        internal static bool IsInvoking(MonoBehaviour owner, string method) =>
-            timers.Any(t => t.owner == (object)owner && t.method == method);
 
         // ---------- destroy ----------
 
@@ -388,7 +386,6 @@ namespace UnityEngine
             d.localPosition = s.localPosition;
             d.localRotation = s.localRotation;
             d.localScale = s.localScale;
-            if (s is RectTransform rs) ((RectTransform)d).sizeDelta = rs.sizeDelta;
             foreach (var c in source.components.Skip(1).Where(c => !c.destroyed))
             {
                 var copy = (Component)Activator.CreateInstance(c.GetType(), true);

@@ -11,7 +11,6 @@ namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
     public enum Space { World, Self }
-    public enum PrimitiveType { Cube }
 
     [AttributeUsage(AttributeTargets.All)] public class SerializeFieldAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.All)] public class HideInInspectorAttribute : Attribute { }
@@ -26,7 +25,6 @@ namespace UnityEngine
         public virtual string name { get => objectName; set => objectName = value; }
 
         public override string ToString() => name;
-        public int GetInstanceID() => RuntimeHelpers.GetHashCode(this);
 
         static bool IsNull(Object o) => (object)o == null || o.destroyed;
         public static bool operator ==(Object a, Object b) => IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b);
@@ -161,7 +159,6 @@ namespace UnityEngine
         public void InvokeRepeating(string method, float time, float repeatRate) => Engine.Invoke(this, method, time, repeatRate);
         public void CancelInvoke() => Engine.CancelInvoke(this, null);
         public void CancelInvoke(string method) => Engine.CancelInvoke(this, method);
-        public bool IsInvoking(string method) => Engine.IsInvoking(this, method);
     }
 
     public class Transform : Component, IEnumerable
@@ -232,7 +229,6 @@ namespace UnityEngine
             return new Vector3(v.x / localScale.x, v.y / localScale.y, v.z / localScale.z);
         }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         public void Translate(Vector3 t, Space space = Space.Self) =>
             position += space == Space.Self ? TransformDirection(t) : t;
@@ -250,11 +246,7 @@ namespace UnityEngine
         }
     }
 
-    public class RectTransform : Transform
-    {
-        public Vector2 sizeDelta;
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = value; }
-    }
+    public class RectTransform : Transform { }
 
     public class Coroutine
     {

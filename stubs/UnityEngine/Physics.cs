@@ -126,7 +126,7 @@ namespace UnityEngine
             }
             velocity = (transform.position - start) / Time.deltaTime;
             foreach (Collider c in touched)
-                SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = c, controller = this, moveDirection = motion.normalized },
+                SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = c },
                     SendMessageOptions.DontRequireReceiver);
             return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
         }
@@ -137,8 +137,6 @@ namespace UnityEngine
     public class ControllerColliderHit
     {
         public Collider collider;
-        public CharacterController controller;
-        public Vector3 moveDirection;
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
     }

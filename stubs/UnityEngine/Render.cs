@@ -25,7 +25,6 @@ namespace UnityEngine
 
     public class Sprite : Object { }
     public class Font : Object { }
-    public class AudioClip : Object { }
 
     public class Texture : Object
     {
@@ -102,7 +101,6 @@ namespace UnityEngine
         }
         public void SetVertexCount(int count) => positionCount = count;
         public void SetPosition(int i, Vector3 p) => points[i] = p;
-        public Vector3 GetPosition(int i) => points[i];
     }
 
     public class ParticleSystem : Component
@@ -116,13 +114,11 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public float volume = 1f, pitch = 1f;
         public int plays;
         public bool isPlaying { get; private set; }
         public void Play() { plays++; isPlaying = true; }
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip c) => plays++;
     }
 
     public class TextMesh : Component

@@ -13,7 +13,6 @@ namespace UnityEngine.Events
     {
         [SerializeField] List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction a) => calls.Add(a);
-        public void RemoveListener(UnityAction a) => calls.Remove(a);
         public void RemoveAllListeners() => calls.Clear();
         public void Invoke()
         {
@@ -70,6 +69,6 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public float minValue, maxValue = 1f, value;
+        public float maxValue = 1f, value;
     }
 }
