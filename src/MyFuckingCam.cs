@@ -167,6 +167,7 @@ public class MyFuckingCam : MonoBehaviour
 		{
 			_h.z = fix_pos.z;
 		}
+		transform.position = _h;
 
 		
 

@@ -26,6 +26,7 @@ public class FighterTests
         Assert.True(p.transform.position.z > -4);
         Assert.True(p.GetComponent<deplace>().hit_pos.position.z > p.transform.position.z);
         Assert.True(Camera.main.transform.position.z > cam.z);
+        Assert.True(Camera.main.transform.position.y > p.transform.position.y + 4);
 
         Game.Do("run 160");
         Assert.Contains(new[] { "Bot1", "Bot2" }, n => Game.Get<Animator>(n).current == "atk" && Game.Get<mecaenable>(n).value == 1);
