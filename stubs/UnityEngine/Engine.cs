@@ -282,6 +282,7 @@ namespace UnityEngine
             if (c.wait is WaitForSeconds w) c.until = Time.time + w.seconds;
         }
 
+        /// <summary>A coroutine goes on while its object is inactive (Unity would stop it); it ends with its owner.</summary>
         static void Resume(Func<Coroutine, bool> ready, bool sameFrame = false)
         {
             foreach (var c in coroutines.ToList())
