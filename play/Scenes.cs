@@ -556,7 +556,14 @@ public static partial class Scenes
             b.speed = 50;
             b.boost = 10;
             b.Max_Collide = 1;
-            b.lookat = Obj("lookat", new Vector3(0, 0.5f, 21)).transform;
+            // The kick curls right: CurveX adds 1.2 to x at each 4-unit step, so the longer the shot
+            // the wider the curl. Aimed left of the goal, a shot from the spot goes straight in;
+            // shot again in flight, the ball turns back toward lookat.
+            b.segmentScale = 4;
+            b.use_Curve = true;
+            b.CurveX = new AnimationCurve(new Keyframe(0, 1.2f));
+            b.CurveY = b.CurveZ = new AnimationCurve();
+            b.lookat = Obj("lookat", new Vector3(-3, 0.5f, 10)).transform;
             b.sightLine = Add<LineRenderer>(Obj("sightLine"));
             b.b1 = Zone("Goal1", "Goal1", 0, -21, 6, 2);
             b.b2 = Zone("Goal2", "Goal2", 0, 21, 6, 2);
@@ -574,10 +581,11 @@ public static partial class Scenes
         Zone("Corner2", "Untagged", 0, -23.5f, 30, 2);
         Zone("TOUCHE", "Untagged", -16, 0, 2, 50);
         Zone("TOUCHE", "Untagged", 16, 0, 2, 50);
+        Vector3[] at = { new Vector3(-4, 1, -6), new Vector3(4, 1, -6), new Vector3(-7, 1, 2), new Vector3(4, 1, 8) };
         for (int i = 0; i < 4; i++)
         {
             int team = i / 2;
-            GameObject p = Obj("P" + (i + 1), new Vector3(i % 2 == 0 ? -4 : 4, 1, team == 0 ? -6 : 8), null, team == 0 ? "Player" : "GameController");
+            GameObject p = Obj("P" + (i + 1), at[i], null, team == 0 ? "Player" : "GameController");
             p.transform.rotation = Quaternion.Euler(0, team * 180, 0);
             Add<CharacterController>(p);
             Add<SphereCollider>(p, c => { c.isTrigger = true; c.radius = 1; });

@@ -6,12 +6,14 @@ public class FootballTests
     static Ballon Ball => Game.Get<Ballon>("Ball");
     static GameManager Gm => GameManager.me;
 
-    static void Aim(float x, float z) => Engine.Find("lookat").transform.position = new Vector3(x, 0.5f, z);
-
-    /// <summary>Shoots and runs until play stops (a goal or an out) or the frames run out; gives the state.</summary>
-    static foot Shoot(int frames = 200)
+    /// <summary>
+    /// Shoots, then, after again frames, shoots again from where the ball is (re-aimed at lookat);
+    /// runs until play stops (a goal or an out) or the frames run out; gives the state.
+    /// </summary>
+    static foot Shoot(int again = 0, int frames = 300)
     {
         Game.Do("send Ball Shoot");
+        if (again > 0) Game.Do("run " + again + "\nsend Ball Shoot");
         for (int i = 0; i < frames && FootBall_Team.me.ff == foot.Runne; i++) Game.Do("run 1");
         return FootBall_Team.me.ff;
     }
@@ -53,12 +55,11 @@ public class FootballTests
     public void Each_goal_counts_for_the_side_that_scored_and_ten_against_lose_the_match()
     {
         Game.Start("football");
-        Aim(0, -21);
-        Assert.Equal(foot.But, Shoot());
+        Assert.Equal(foot.But, Shoot(95));
         Game.Do("show T2\nshow T1\nrun 50");
         Assert.Contains("T2: 1\nT1: 0", Game.Log.ToString());
         Ball.scor2 = 9;
-        Shoot();
+        Shoot(95);
         Assert.True(easy.me.isfinish);
         Assert.False(easy.me.youwin);
         Game.Do("run 150");
@@ -70,30 +71,25 @@ public class FootballTests
     public void A_player_keeps_the_ball_he_meets_and_outs_stop_play_by_the_last_touch()
     {
         Game.Start("football");
-        Aim(-4, 8);
-        Shoot(100);
-        Game.Do("run 100");
-        GameObject p3 = Engine.Find("P3");
-        Assert.Equal(p3, Ball.follow);
-        Assert.Equal(p3.GetComponent<Basic_anim>(), sport.me.controler);
-        Assert.True(Vector3.Distance(Ball.transform.position, p3.transform.position) < 1.5f);
-
-        Aim(10, 21);
-        Assert.Equal(foot.Corner, Shoot());
+        Assert.Equal(foot.Touche, Shoot(50));
         Assert.Equal(new Vector3(0, 0.5f, 0), Ball.transform.position);
         Game.Do("run 50");
         Assert.Equal(foot.Runne, FootBall_Team.me.ff);
 
-        Aim(-4, -6);
-        Shoot(100);
+        Shoot(65, 100);
+        GameObject p3 = Engine.Find("P3");
+        Assert.Equal(p3, Ball.follow);
+        Assert.Equal(p3.GetComponent<Basic_anim>(), sport.me.controler);
+        Assert.True(Vector3.Distance(Ball.transform.position, p3.transform.position) < 1.5f);
+        Assert.Equal(foot.Corner, Shoot());
+        Game.Do("run 50");
+        Assert.Equal(foot.Runne, FootBall_Team.me.ff);
+
+        Shoot(80, 160);
         Assert.Equal(Engine.Find("P1"), FootBall_Team.me.Last_Hit);
-        Aim(-12, 21);
         Assert.Equal(foot.Six, Shoot());
         Game.Do("run 50");
-
-        Aim(16, 4);
-        Assert.Equal(foot.Touche, Shoot());
-        Game.Do("run 100");
+        Assert.Equal(foot.Runne, FootBall_Team.me.ff);
         Assert.Equal(new Vector3(0, 0.5f, 0), Ball.transform.position);
         Assert.Equal(0, Ball.scor1 + Ball.scor2);
     }
