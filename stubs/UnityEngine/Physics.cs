@@ -218,9 +218,6 @@ namespace UnityEngine
             return any;
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.MaxValue, int layerMask = DefaultRaycastLayers) =>
-            Raycast(origin, direction, out _, maxDistance, layerMask);
-
         static bool Dynamic(Rigidbody r) => r != null && !r.isKinematic;
 
         internal static void Step()
