@@ -55,13 +55,28 @@ public static partial class Scenes
     /// <summary>The game's levels, in the order a win moves on through them.</summary>
     static readonly string[] levels = { "football", "fighter", "car", "moba", "fasthit", "evo", "worker", "dungeon" };
 
-    /// <summary>Progress and settings, the same in every scene (the save holds a best score and stars per level).</summary>
+    /// <summary>Progress and settings, one GameManager for every scene: the first scene's lives on, so each
+    /// scene holds the same one (the save holds a best score and stars per level). A scene started
+    /// directly is the level played, until a saved progress is read back.</summary>
     static GameManager Manager() => Add<GameManager>(Obj("GameManager"), m =>
     {
         m.LevelTable = (string[])levels.Clone();
+        m.inlevel = Math.Max(0, Array.IndexOf(levels, Engine.scene));
         m.lvl = new List<int>(new int[levels.Length]);
         m.lvl_star = new List<int>(new int[levels.Length]);
         m.perso = new List<GameManager.Perso> { new GameManager.Perso(), new GameManager.Perso(), new GameManager.Perso() };
+        m.money = 250;
+        m.gemme = 20;
+        m.sendnotification = true;
+        m.IDGame = "com.games.fighter";
+        m.ShareTexture = new Texture2D(512, 512) { name = "share" };
+        m.weapon = new[] { "Sword", "Axe", "Spear" }.Select(n => new GameManager.Weapon { iam = Prefab(n) }).ToList();
+        // Boss, Bot, Player: life then attack, each a base and a growth per level
+        float[] st = { 3, 1, 2, 1, 2, 1, 1, 0.5f, 10, 2, 1, 0.5f };
+        for (int i = 0; i < st.Length; i += 2) m.stat.Add(new Use.Stat { basic = st[i], by_level = st[i + 1] });
+        m.atk = 20;
+        m.def = 10;
+        m.item_stuff = new List<int> { 0, 1 };
     });
 
     /// <summary>The round's controller with its end screen: a canvas with Ending, its menu and the five stars.</summary>
@@ -157,7 +172,7 @@ public static partial class Scenes
 
     static void Dungeon()
     {
-        Manager().inlevel = 2;
+        Manager();
         GameObject car = Prefab("car");
         Add<info>(car);
         Easy().car_prefab = car;
@@ -178,13 +193,7 @@ public static partial class Scenes
 
     static void MenuScene()
     {
-        GameManager m = Manager();
-        m.money = 250;
-        m.gemme = 20;
-        m.sendnotification = true;
-        m.IDGame = "com.games.fighter";
-        m.ShareTexture = new Texture2D(512, 512) { name = "share" };
-        m.weapon = new[] { "sword", "axe", "spear" }.Select(n => new GameManager.Weapon { iam = Prefab(n) }).ToList();
+        Manager();
         Sounds();
         MainCamera(new Vector3(0, 0, -10));
         Add<Menu>(Obj("Menu"));
@@ -233,10 +242,7 @@ public static partial class Scenes
 
     static void Moba()
     {
-        GameManager gm = Manager();
-        gm.atk = 20;
-        gm.def = 10;
-        gm.item_stuff = new List<int> { 0, 1 };
+        Manager();
         easy e = Easy();
         e.hit_pos = Obj("hit_pos", new Vector3(0, 0, -1)).transform;
         e.Particule_One = new List<GameObject> { Obj("hit_fx"), Obj("shot_fx") };
@@ -289,11 +295,7 @@ public static partial class Scenes
 
     static void Fighter()
     {
-        GameManager m = Manager();
-        m.weapon = new[] { "Sword", "Axe" }.Select(n => new GameManager.Weapon { iam = Prefab(n) }).ToList();
-        // Boss, Bot, Player: life then attack, each a base and a growth per level
-        float[] st = { 3, 1, 2, 1, 2, 1, 1, 0.5f, 10, 2, 1, 0.5f };
-        for (int i = 0; i < st.Length; i += 2) m.stat.Add(new Use.Stat { basic = st[i], by_level = st[i + 1] });
+        Manager();
         easy e = Easy();
         e.inpot.Add(new easy.Inpot());
         Sounds();

@@ -20,6 +20,7 @@ public class DungeonTests
     public void The_dungeon_is_built_and_the_camera_follows_the_car_made_at_its_start()
     {
         Game.Start("dungeon");
+        GameManager.me.inlevel = 2;
         Game.Do("run 3");
         Assert.Contains("x-413", Game.Log.ToString());
         Assert.Equal(Vector3.zero, Engine.Find("Dungeon").transform.position);

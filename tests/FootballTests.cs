@@ -47,7 +47,7 @@ public class FootballTests
         Assert.Empty(Engine.errors);
 
         Game.Start("football", keepSave: true);
-        Assert.Equal((1, score, score), (Gm.inlevel, Gm.money, Gm.gemme));
+        Assert.Equal((1, 250 + score, 20 + score), (Gm.inlevel, Gm.money, Gm.gemme));
         Assert.Equal((score, 1), (Gm.lvl[0], Gm.lvl_star[0]));
     }
 
@@ -106,7 +106,7 @@ public class FootballTests
         easy.me.finish("test");
         Game.Do("run 150");
         Assert.Equal("You Win\n5000\nBest: 99999", Game.Get<UnityEngine.UI.Text>("fin_score").text);
-        Assert.Equal((99999, 3, 5000), (Gm.lvl[0], Gm.lvl_star[0], Gm.money));
+        Assert.Equal((99999, 3, 5250), (Gm.lvl[0], Gm.lvl_star[0], Gm.money));
         Assert.True(Star(3));
         Assert.False(Star(4));
     }

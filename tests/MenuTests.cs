@@ -112,4 +112,19 @@ public class MenuTests
         }
         finally { Store.paid = false; }
     }
+
+    [Fact]
+    public void Levels_loaded_from_the_menu_run_with_its_GameManager()
+    {
+        Menu();
+        Game.Do("send Menu GolevelNumber 1\nrun 60");
+        Assert.Equal("fighter", Engine.scene);
+        Assert.Equal((10f, 3f), (Game.Get<info>("Player").life, Game.Get<info>("Bot1").life));
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Menu");
+        Game.Do("run 2\nsend Menu GolevelNumber 3\nrun 60\nsend moba invoque_boss 0\nrun 2");
+        // 1000 + atk less the boss; 1000 + def + level 3 * 5
+        Assert.Equal((1019, 1025), (moba.me.team[0].money, moba.me.team[1].money));
+        Assert.Equal(6, moba.me.team[0].all.Count);
+        Assert.Empty(Engine.errors);
+    }
 }

@@ -51,12 +51,12 @@ public class MobaTests
             Assert.Equal(1020, M.team[0].money);
             Assert.Equal(1010 + level * 5, M.team[1].money);
         }
-        // 10 a unit from 1000 + atk; a bot costs 11 from 1000 + def.
+        // 10 a unit from 1000 + atk; a bot costs 11 from 1000 + def + level 3 * 5.
         Game.Start("moba");
         M.Count_Unit = 120;
         Game.Do("run 30");
         Assert.Equal(102, M.team[0].all.Count);
-        Assert.Equal(91, M.team[1].all.Count);
+        Assert.Equal(93, M.team[1].all.Count);
     }
 
     [Fact]

@@ -12,13 +12,13 @@ public class WorkerTests
     {
         Game.Start("worker");
         Game.Do("run 300");
-        Assert.Equal(20, GameManager.me.money);
+        Assert.Equal(270, GameManager.me.money);
         Assert.Equal(0, GameManager.me.wood);
         Game.Do("send Worker hitme\nrun 1\npress Option1\nrun 300");
         Assert.Same(Worker().gameObject, easy.me.iam);
         Assert.Same(Worker().GetComponent<work>().op[1].img, Game.Get<Image>("Option1").sprite);
         Assert.Equal(1, Worker().GetComponent<work>().choice);
-        Assert.Equal(20, GameManager.me.money);
+        Assert.Equal(270, GameManager.me.money);
         Assert.Equal(20, GameManager.me.wood);
     }
 
@@ -43,11 +43,11 @@ public class WorkerTests
         p.cib.Target = p.town;
         Game.Do("run 100");
         Assert.Same(p.gold, p.cib.Target);
-        Assert.Equal(0, GameManager.me.money + GameManager.me.wood);
+        Assert.Equal(250, GameManager.me.money + GameManager.me.wood);
         Collider town = p.town.GetComponent<Collider>();
         p.meca.SetLayerWeight(2, 0.5f);
         p.OnTriggerEnter(town);
-        Assert.Equal(0, GameManager.me.money);
+        Assert.Equal(250, GameManager.me.money);
         p.meca.SetLayerWeight(1, 1);
         p.OnTriggerEnter(town);
         Assert.Equal(10, GameManager.me.wood);

@@ -62,7 +62,8 @@ namespace UnityEngine
         public static bool Load(string name)
         {
             if (!scenes.TryGetValue(name, out Action build)) return false;
-            foreach (GameObject g in objects.Where(g => !g.destroyed && g.transform.parent == null && !kept.Contains(g)).ToList())
+            // Assets (prefabs) are not in a scene: they stay for the objects kept that refer to them.
+            foreach (GameObject g in objects.Where(g => !g.destroyed && !g.asset && g.transform.parent == null && !kept.Contains(g)).ToList())
                 DestroyNow(g);
             objects.RemoveAll(g => g.destroyed);
             scene = name;
