@@ -320,8 +320,10 @@ public static partial class Scenes
 
         info p = Unit("Player", new Vector3(0, 1, -20), 0, 10);
         p.fast = Add<zmeca>(p.gameObject);
+        p.end_on_dead = true;
         Add<mijump>(p.gameObject, j => { j.bt_easy = true; j.durer = 0.6f; j.hauteur = 2; j.speed = 0.5f; j.eas = DG.Tweening.Ease.Linear; });
-        e.iam = p.gameObject;
+        e.iam = e.player = p.gameObject;
+        e.scriptplayer = p;
         foreach (var (n, x, z) in new[] { ("Bot1", -4f, 6f), ("Bot2", 4f, 6f), ("Boss", 0f, 14f) })
         {
             info b = Unit(n, new Vector3(x, 1, z), 1, 5);

@@ -129,4 +129,17 @@ public class FighterTests
         Game.Do("run 30");
         Assert.Same(p, Game.Get<cible>("Bot2").Target);
     }
+
+    [Fact]
+    public void The_players_death_ends_the_round_and_Retry_plays_the_fighter_again()
+    {
+        Game.Start("fighter");
+        Game.Do("run 10\nsend Player takethis 20\nrun 200\nshow fin_score");
+        Assert.Contains("fin_score: Good Game\n", Game.Log.ToString());
+        Assert.Null(Engine.Find("Player"));
+        Game.Do("run 100\npress Retry\nrun 5");
+        Assert.Equal("fighter", Engine.scene);
+        Assert.Same(Engine.Find("Player"), easy.me.scriptplayer.gameObject);
+        Assert.False(easy.me.isfinish);
+    }
 }
