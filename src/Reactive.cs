@@ -8,11 +8,16 @@ public class Reactive : MonoBehaviour {
 	// Use this for initialization
 	IEnumerator Start () {
 
-        // Hides the object for reac seconds on spawn, then shows it again.
+        // Hides the object for reac seconds on spawn, then shows it again. The hidden object's
+        // coroutines stop, so an Invoke, which goes on, shows it.
         gameObject.SetActive(false);
-        yield return new WaitForSeconds(reac);
-        gameObject.SetActive(true);
+        Invoke("show", reac);
+        yield break;
     }
+
+	void show () {
+		gameObject.SetActive(true);
+	}
 	
 	// Update is called once per frame
 	void Update () {

@@ -181,6 +181,8 @@ namespace UnityEngine
                 {
                     m.onEnabled = false;
                     Call(m, "OnDisable");
+                    // Deactivating the object stops its coroutines; disabling the behaviour does not.
+                    if (!active) StopCoroutines(m, null);
                 }
             }
         }
@@ -283,7 +285,7 @@ namespace UnityEngine
             if (c.wait is WaitForSeconds w) c.until = Time.time + w.seconds;
         }
 
-        /// <summary>A coroutine goes on while its object is inactive (Unity would stop it); it ends with its owner.</summary>
+        /// <summary>A coroutine ends with its owner, or when its object is deactivated (Sync).</summary>
         static void Resume(Func<Coroutine, bool> ready, bool sameFrame = false)
         {
             foreach (var c in coroutines.ToList())
