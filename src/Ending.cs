@@ -125,16 +125,15 @@ public class Ending : MonoBehaviour {
 			GameManager.me.lvl_star[InLevel % GameManager.me.lvl_star.Count]+=1;	
 		}
 		yield return new WaitForSeconds(wait);
-		// Unlike the increment, this read and the loop below index lvl_star with InLevel directly,
-		// not modulo Count, so InLevel must stay below the list length.
-		Debug.Log("STARTTT "+GameManager.me.lvl_star[InLevel ].ToString());
+		// Like the increment, this read and the loop below index lvl_star with InLevel modulo Count.
+		Debug.Log("STARTTT "+GameManager.me.lvl_star[InLevel % GameManager.me.lvl_star.Count].ToString());
 		// Walks stars 1 to 5 with a 0.15 s pause each, playing the sound and lighting a star only
 		// while the level's star count reaches that index.
 		for (int i = 1; i < 6; i++)
 		{
 			
 			yield return new WaitForSeconds(0.15f);
-			if(GameManager.me.lvl_star[InLevel ] >= i){
+			if(GameManager.me.lvl_star[InLevel % GameManager.me.lvl_star.Count] >= i){
 				Audio_star.Play();
 				GStar.change(i);
 			}

@@ -90,18 +90,6 @@ public class FlipCar : MonoBehaviour {
 		
 		Eva_Curve += Time.deltaTime;
 		
-		if (Input.GetKeyDown ("b"))
-		{
-			Boost ();
-		}
-		
-		
-		if (ETCInput.GetButtonDown ("boost"))
-		{
-			Boost ();
-		}
-		
-		
 		// Needle angle: vitesse 100 gives 122 degrees.
 		bar.eulerAngles = new Vector3 (0,0,(222f - vitesse) % 360);
 
@@ -163,6 +151,23 @@ public class FlipCar : MonoBehaviour {
 			Vector3	velo = rig.angularVelocity;
 			rig.angularVelocity = velo;
 			
+		}
+	}
+	// A press is read once a frame: FixedUpdate may run no time or several times in one.
+	void		Update ()
+	{
+		if (easy.me.isfinish)
+			return;
+		
+		if (Input.GetKeyDown ("b"))
+		{
+			Boost ();
+		}
+		
+		
+		if (ETCInput.GetButtonDown ("boost"))
+		{
+			Boost ();
 		}
 	}
 		

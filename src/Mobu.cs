@@ -118,6 +118,8 @@ public class Mobu : MonoBehaviour
         }
         isdead = false;
         nav.Resume();
+        // Change reschedules itself, so the cycle that went on through death is dropped first.
+        CancelInvoke("Change");
         Change();
     }
 

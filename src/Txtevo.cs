@@ -115,9 +115,8 @@ public class Txtevo : MonoBehaviour {
 			}
 		}
 		txt.text = ((int)cost).ToString ();
-		// Egg buttons replace the affordability result: disabled at 50 eggs or more, enabled below
-		// that.
-		if (oeuf) {
+		// An affordable egg button is still disabled at 50 eggs or more.
+		if (oeuf && bb.interactable) {
 			if (evo.me.count_oeuf >= 50) {
 				bb.interactable=false;
 			} else {

@@ -80,6 +80,7 @@ public class Universe : MonoBehaviour {
 	/* generates either the initial grid or necessary variables */
 	void Initialize() {
 		// Fractional grid sizes are truncated, so 6.7 gives 6 cells along that axis.
+		gridSize = new Vector3((int)gridSize.x, (int)gridSize.y, (int)gridSize.z);
 		grid = new Transform[(int)gridSize.x, (int)gridSize.y, (int)gridSize.z];
 		if (generateInitially) {
 			for (float x = 0f; x < gridSize.x; x++) {
@@ -124,7 +125,7 @@ public class Universe : MonoBehaviour {
 	}
 
 	void Update() {
-		if (errorless) {
+		if (errorless && grid != null) {
             if (endlessAlongX) {
 				// Each check advances the checkpoint by only one spawnDistance per frame, so a
 				// larger jump catches up over several frames.
@@ -187,6 +188,7 @@ public class Universe : MonoBehaviour {
     }
 
 	void TryBuilding(int x, int y, int z) {
+		grid[x, y, z] = null;
 		ObjectType type = ChooseObject();
         if (type != null) {
             Vector3 offset = new Vector3(Random.Range(-maxOffset.x, maxOffset.x), Random.Range(-maxOffset.y, maxOffset.y), Random.Range(-maxOffset.z, maxOffset.z));

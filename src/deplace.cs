@@ -307,11 +307,11 @@ public class deplace : MonoBehaviour
     void Rotate()
     {
         Vector3 directionVector = new Vector3(Input.GetAxisRaw("Horizontal") + ETCInput.GetAxis("Horizontal"), 0f, Input.GetAxisRaw("Vertical") + ETCInput.GetAxis("Vertical"));
-        // Rotation ignores horizontal input below 0.3, and the 0.3 dead zone is then subtracted
-        // from x.
+        // Rotation ignores horizontal input below 0.3, and the 0.3 dead zone is then taken off
+        // x toward zero, on either side.
         if (Mathf.Abs(directionVector.x)<0.3f) return;
 
-        directionVector.x -= 0.3f;
+        directionVector.x -= 0.3f * Mathf.Sign(directionVector.x);
 
         Vector3 playerToMouse = transform.forward;
         
@@ -386,14 +386,13 @@ public class deplace : MonoBehaviour
         mask = ~mask;
 
         Debug.DrawLine(transform.position+ transform.up * 5, transform.position - transform.up * 5, Color.green, 1f);
-        // The ray starts 5 units above the pivot, so hit.distance includes those 5 units. With the
-        // default threshold of 2, the unit only counts as grounded if ground is at least 3 units
-        // above the pivot.
+        // The ray starts 5 units above the pivot, so those 5 units are taken off hit.distance: with
+        // the default threshold of 2, the unit counts as grounded within 2 units over the ground.
         if (Physics.Raycast(transform.position + Vector3.up * 5, Vector3.down, out hit, 100, ground.Layer_Ground))
         {
             ground.hit_ground_distance = hit.distance;
 
-            if (hit.distance > ground.hit_ground_distance_set_bool)
+            if (hit.distance - 5 > ground.hit_ground_distance_set_bool)
             {
                 ground.OnGroud = false;
             }

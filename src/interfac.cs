@@ -33,14 +33,13 @@ public class interfac : MonoBehaviour {
             // i.
             wow = old_target.GetComponentInChildren<work>();
 
-            // Buttons beyond the target's option count keep their old sprite and listeners.
+            // Old listeners are cleared first so a button never fires actions for a previous
+            // target. Buttons beyond the target's option count keep only their old sprite.
+            op[i].bb.onClick.RemoveAllListeners();
             if (wow.op.Count > i ) {
                 int ii = i;
                 Debug.Log(i + " do " + wow.op[ii].invo.ToString());
                 op[ii].img.sprite = wow.op[ii].img;
-                // Old listeners are cleared first so a button never fires actions for a previous
-                // target.
-                op[ii].bb.onClick.RemoveAllListeners();
                 op[ii].bb.onClick.AddListener(() => { Debug.Log(ii); });
                 op[ii].bb.onClick.AddListener(() => { wow.setdo(ii); });
                 // The method named by the option is invoked on the target by name through Invoke.

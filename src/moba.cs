@@ -174,12 +174,12 @@ public class moba : MonoBehaviour
 
         if (team[0].unit_count == 0)
         {
-            easy.me.youwin = true;
             easy.me.finish(" Super End");
         }
 
         if (team[1].unit_count == 0)
         {
+            easy.me.youwin = true;
             easy.me.finish(" Super End");
         }
     }
@@ -299,9 +299,10 @@ public class moba : MonoBehaviour
 
     public void BossDead()
     {
+        // A button whose boss is gone is restored; one whose boss lives stays dimmed.
         foreach (ChangeLook si in change)
         {
-            if (si == null)
+            if (boss_life[System.Array.IndexOf(change, si)] == null)
             {
                 si.GetComponent<Image>().color = new Color(1, 1, 1, 1.0f);
             }

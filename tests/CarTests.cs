@@ -140,6 +140,28 @@ public class CarTests
     }
 
     [Fact]
+    public void The_universe_waits_for_its_grid_truncates_its_size_and_leaves_empty_cells_empty()
+    {
+        Game.Start("car");
+        Universe u = Game.Get<Universe>("Universe");
+        u.gridSize = new Vector3(6.5f, 1, 1);
+        Transform car = Car().transform;
+        car.position += new Vector3(300, 0, 0);
+        Game.Do("run 20");
+        var grid = (Transform[,,])typeof(Universe).GetField("grid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(u);
+        Assert.Equal(6, grid.Length);
+        for (int i = 0; i < 40; i++)
+        {
+            car.position += new Vector3(10, 0, 0);
+            Game.Do("run 1");
+        }
+        Transform[] cells = grid.Cast<Transform>().Where(t => t != null).ToArray();
+        Assert.Equal(cells.Length, cells.Distinct().Count());
+        Assert.All(cells, t => Assert.True(t.gameObject.activeSelf));
+        Assert.Empty(Engine.errors);
+    }
+
+    [Fact]
     public void The_round_ends_when_the_countdown_reaches_zero_or_after_2_s_against_a_wall()
     {
         Game.Start("car");

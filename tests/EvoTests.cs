@@ -67,7 +67,9 @@ public class EvoTests
         Assert.Contains("txt_fire: 28", Game.Log.ToString());
         Game.Do("send evo open_buy_menu\nrun 1");
         Assert.False(Game.Get<Button>("buy_dino").interactable);
-        Assert.True(Game.Get<Button>("buy_egg").interactable);
+        Assert.False(Game.Get<Button>("buy_egg").interactable);
+        Game.Do("press buy_egg\nrun 1");
+        Assert.Equal(28, evo.me.fire);
         evo.me.fire = 300;
         Game.Do("run 1\npress buy_dino\nrun 1\npress buy_dino\nrun 1");
         Assert.Equal(300 - 100 - 130, evo.me.fire);

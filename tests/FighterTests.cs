@@ -115,6 +115,22 @@ public class FighterTests
     }
 
     [Fact]
+    public void While_boosting_the_stick_turns_as_far_left_as_right()
+    {
+        float Yaw(int h)
+        {
+            Game.Start("fighter");
+            Game.Get<MyFuckingCam>("MainCamera").enabled = false;
+            Game.Get<deplace>("Player").boost = new Vector3(1, 1, 0);
+            Game.Do("run 2\naxis Horizontal " + h + "\naxis Vertical 1\nrun 400");
+            return Mathf.DeltaAngle(0, Engine.Find("Player").transform.eulerAngles.y);
+        }
+        // The 0.3 dead zone is taken off either side: (0.7, 1) turns to 35 degrees.
+        Assert.Equal(35, Yaw(1), 0);
+        Assert.Equal(-35, Yaw(-1), 0);
+    }
+
+    [Fact]
     public void Bots_go_for_the_nearest_live_enemy()
     {
         Game.Start("fighter");

@@ -109,6 +109,17 @@ public class FootballTests
         Assert.Equal((99999, 3, 5250), (Gm.lvl[0], Gm.lvl_star[0], Gm.money));
         Assert.True(Star(3));
         Assert.False(Star(4));
+
+        // Past the end of the table, the stars are those of the level it wraps to.
+        Game.Start("football");
+        Game.Do("run 5");
+        Gm.inlevel = 8;
+        easy.me.youwin = true;
+        easy.me.finish("test");
+        Game.Do("run 150");
+        Assert.Equal(1, Gm.lvl_star[0]);
+        Assert.True(Star(1));
+        Assert.Empty(Engine.errors);
     }
 
     [Fact]

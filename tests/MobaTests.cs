@@ -105,12 +105,52 @@ public class MobaTests
     }
 
     [Fact]
-    public void A_tie_at_the_super_end_is_lost()
+    public void A_tie_at_the_super_end_is_lost_and_the_side_left_without_units_loses()
     {
         Game.Start("moba");
         Game.Do("run 60");
         M.SuperEnd();
         Assert.True(easy.me.isfinish);
         Assert.False(easy.me.youwin);
+        foreach (int side in new[] { 0, 1 })
+        {
+            Game.Start("moba");
+            Game.Do("run 60");
+            M.team[side].unit_count = 0;
+            M.checkend();
+            Assert.True(easy.me.isfinish);
+            Assert.Equal(side == 1, easy.me.youwin);
+        }
+    }
+
+    [Fact]
+    public void A_boss_button_stays_dimmed_until_its_boss_is_gone()
+    {
+        Game.Start("moba");
+        Game.Do("run 60\nsend moba invoque_boss 0\nsend moba BossDead");
+        Assert.Equal((0.5f, 1f), (Game.Get<Image>("Boss0").color.a, Game.Get<Image>("Boss1").color.a));
+        Object.Destroy(M.boss_life[0]);
+        Game.Do("run 1\nsend moba BossDead");
+        Assert.Equal(1f, Game.Get<Image>("Boss0").color.a);
+    }
+
+    [Fact]
+    public void A_revived_unit_keeps_one_retarget_cycle()
+    {
+        Game.Start("moba");
+        Game.Do("run 60");
+        Mobu u = U(0, 0);
+        for (int i = 0; i < 5; i++) { u.Set_Dead(); Game.Do("run 160"); }
+        int changes = 0, revivals = 0;
+        for (int i = 0; i < 500; i++)
+        {
+            Vector3 to = u.nav.destination;
+            bool dead = u.isdead;
+            Game.Do("run 1");
+            if (u.nav.destination != to) changes++;
+            if (dead && !u.isdead) revivals++;
+        }
+        // Every 3 to 5 s over 10 s, besides the new target each revival takes.
+        Assert.InRange(changes - revivals, 2, 4);
     }
 }

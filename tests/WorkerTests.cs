@@ -66,5 +66,13 @@ public class WorkerTests
         Assert.Equal(2, Builds());
         Game.Do("press Option1\nrun 1");
         Assert.Same(Worker().wood, Worker().cib.Target);
+
+        // A selection with one option: the second button no longer acts.
+        work town = Engine.Find("Town").AddComponent<work>();
+        town.op.Add(new work.Option { img = new Sprite(), invo = work.Do.go_gold });
+        easy.me.iam = town.gameObject;
+        Game.Do("run 1\npress Option1\nrun 1");
+        Assert.Equal(0, town.choice);
+        Assert.Empty(Engine.errors);
     }
 }
