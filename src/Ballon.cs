@@ -81,8 +81,8 @@ public class Ballon : MonoBehaviour
     {
         float dis = Vector3.Distance(transform.position, lookat.transform.position);
         // Two segments per unit of distance, so a target 10 units away gives 20 segments; a
-        // distance under 1 gives zero, and writing segments[0] then throws.
-        segmentCount = (int) (dis * 2f);
+        // distance under 1 still gives the one segment of the start point.
+        segmentCount = (int) Mathf.Max(dis * 2f, 1);
         if (debug)
         {
             Debug.Log("Seg" + segmentCount);
@@ -122,9 +122,9 @@ public class Ballon : MonoBehaviour
                     segments[i] = segments[i - 1] + segVelocity.normalized * hit.distance;
                     if (use_Curve)
                     {
-                        segments[i].x += CurveX.Evaluate((0 * i));
-                        segments[i].y += CurveY.Evaluate((0 * i));
-                        segments[i].z += CurveZ.Evaluate((0 * i));
+                        segments[i].x += CurveX.Evaluate((1.0f / segmentCount) * i);
+                        segments[i].y += CurveY.Evaluate((1.0f / segmentCount) * i);
+                        segments[i].z += CurveZ.Evaluate((1.0f / segmentCount) * i);
                     }
 
                     // Keeps every point between 0.25 and 150 in height so the path never dips

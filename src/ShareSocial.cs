@@ -102,12 +102,11 @@ public class ShareSocial : MonoBehaviour
         tex.name = baseurl + GameManager.me.IDGame;
 
 
-        // The screenshot share text carries baseurl without IDGame; the id appears only in the
-        // texture name.
+        // The screenshot share text carries baseurl with IDGame, as the texture name does.
         AndroidSocialGate.StartShareIntent(
             basetext,
             "Who Love Play With Me \n" + 
-            baseurl,
+            baseurl + GameManager.me.IDGame,
             tex,
             string.Empty);
 
@@ -129,7 +128,7 @@ public class ShareSocial : MonoBehaviour
 
         AndroidSocialGate.StartShareIntent(basetext, 
             "Who Love Play With Me \n " + 
-            baseurl,
+            baseurl + GameManager.me.IDGame,
             tex,
             "facebook.katana");
 

@@ -320,7 +320,7 @@ public class evo : MonoBehaviour
 			create_oeuf ();
 		}
 		else if (iam == 2) {
-			create_dino (Random.Range (0, 7), Random.Range (1, 4), block_pos [0].center);
+			create_dino (Random.Range (0, 7), Random.Range (1, 4), block_pos [0].bounds.center);
 		}
 		else if (iam == 3) {
 			food_got += 1;

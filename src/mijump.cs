@@ -82,7 +82,7 @@ public class mijump : MonoBehaviour
 
     void OnControllerColliderHit(ControllerColliderHit hit)
     {
-        if(last_time > Time.time + 0.5f)
+        if(Time.time > last_time + 0.5f)
         {
             inair = false;
         }

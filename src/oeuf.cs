@@ -17,10 +17,9 @@ public class oeuf : MonoBehaviour
         anime = this.gameObject.GetComponentInChildren<Animation>();
         this.transform.eulerAngles = fix_rot;
         this.transform.localScale = fix_scale;
-        // The integer overload of Random.Range excludes the maximum, so this always gives 1. That
-        // overwrites fix_scale set just above.
-        float rand = Random.Range(1, 2);
-        this.transform.localScale = new Vector3(rand, rand, rand);
+        // A random size from 1 to 2 times fix_scale.
+        float rand = Random.Range(1f, 2f);
+        this.transform.localScale = fix_scale * rand;
     }
 
     // Update is called once per frame

@@ -112,9 +112,9 @@ public class unit : MonoBehaviour
     {
         var potentialTarget = transform.position;
         var randomDirection = Random.insideUnitCircle * 2.5f;
-        // The z passed here is the position's own z, so the result's z is doubled before the point
-        // is clamped to the zone bounds.
-        potentialTarget += new Vector3(randomDirection.x, randomDirection.y, potentialTarget.z);
+        // The step is in x and y only, so the unit keeps its own z before the point is clamped to
+        // the zone bounds.
+        potentialTarget += new Vector3(randomDirection.x, randomDirection.y, 0);
         potentialTarget = zone.ClosestPointOnBounds(potentialTarget);
         // Level 4 units keep the fixed slot set in Start and never take a random target.
         if (lvl != 4) {
