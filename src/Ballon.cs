@@ -540,7 +540,7 @@ public class Ballon : MonoBehaviour
         // carrier; only one player is ignored at a time.
         if (Other.transform.root.tag == "Player"||Other.transform.root.tag == "GameController")
         {
-            if ((Last_Collide != null))
+            if (Last_Collide != null)
             {
                 Physics.IgnoreCollision(collide, Last_Collide, false);
             }

@@ -87,7 +87,6 @@ public class MyFuckingCam : MonoBehaviour
 
 	private void Start()
 	{
-		distance = distance;
 		if (use_super)
 		{
 			// Camera spots are the objects tagged Weapon; the nearest one to the target is

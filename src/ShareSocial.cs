@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine.UI;
 using System.Collections.Generic;
 
-using System.Collections;
 /// <summary>
 /// Android sharing buttons for text, a stored image, a live screenshot and mail. Each carries
 /// baseurl with GameManager.me.IDGame appended.

@@ -83,10 +83,10 @@ public class Universe : MonoBehaviour {
 		gridSize = new Vector3((int)gridSize.x, (int)gridSize.y, (int)gridSize.z);
 		grid = new Transform[(int)gridSize.x, (int)gridSize.y, (int)gridSize.z];
 		if (generateInitially) {
-			for (float x = 0f; x < gridSize.x; x++) {
-				for (float y = 0f; y < gridSize.y; y++) {
-					for (float z = 0f; z < gridSize.z; z++) {
-						TryBuilding((int)x, (int)y, (int)z);
+			for (int x = 0; x < gridSize.x; x++) {
+				for (int y = 0; y < gridSize.y; y++) {
+					for (int z = 0; z < gridSize.z; z++) {
+						TryBuilding(x, y, z);
 					}
 				}
 			}
@@ -200,7 +200,7 @@ public class Universe : MonoBehaviour {
             if (InBounds(position)) {
                 if (use_pool) {
 
-                    grid[x, y, z] =poolingSystem.InstantiateAPS(string.Empty+type.transform.name, position, rotation, paret).transform;
+                    grid[x, y, z] =poolingSystem.InstantiateAPS(type.transform.name, position, rotation, paret).transform;
                     
                 } else {
                     grid[x, y, z] = Instantiate(type.transform, position, rotation, paret.transform);
@@ -234,15 +234,15 @@ public class Universe : MonoBehaviour {
 	void ShiftLeft() {
 		// Runs in descending order so cell i-1 is copied before it is overwritten. The far slot is
 		// released, and slot 0 is rebuilt.
-		for (float i = gridSize.x - 1; i >= 0; i--) {
-			for (float j = 0; j < gridSize.y; j++) {
-				for (float k = 0; k < gridSize.z; k++) {
+		for (int i = (int)gridSize.x - 1; i >= 0; i--) {
+			for (int j = 0; j < gridSize.y; j++) {
+				for (int k = 0; k < gridSize.z; k++) {
 					if (i > 0) {
-						if (i == gridSize.x - 1 && grid[(int)i, (int)j, (int)k] != null) PoolingSystemExtensions.DestroyAPS(grid[(int)i, (int)j, (int)k].gameObject);
-						grid[(int)i, (int)j, (int)k] = grid[(int)i - 1, (int)j, (int)k];
+						if (i == gridSize.x - 1 && grid[i, j, k] != null) PoolingSystemExtensions.DestroyAPS(grid[i, j, k].gameObject);
+						grid[i, j, k] = grid[i - 1, j, k];
 
 					} else {
-						TryBuilding((int)i, (int)j, (int)k);
+						TryBuilding(i, j, k);
 					}
 				}
 			}
@@ -268,12 +268,12 @@ public class Universe : MonoBehaviour {
 		for (int i = 0; i < gridSize.x; i++) {
 			for (int j = 0; j < gridSize.y; j++) {
 				// Descending k has the same ordering need as ShiftLeft, applied along z.
-				for (float k = gridSize.z - 1; k >= 0; k--) {
+				for (int k = (int)gridSize.z - 1; k >= 0; k--) {
 					if (k > 0) {
-						if (k == gridSize.z - 1 && grid[i, j, (int)k] != null) PoolingSystemExtensions.DestroyAPS(grid[i, j, (int)k].gameObject);
-						grid[i, j, (int)k] = grid[i, j, (int)k - 1];
+						if (k == gridSize.z - 1 && grid[i, j, k] != null) PoolingSystemExtensions.DestroyAPS(grid[i, j, k].gameObject);
+						grid[i, j, k] = grid[i, j, k - 1];
 					} else {
-						TryBuilding(i, j, (int)k);
+						TryBuilding(i, j, k);
 					}
 				}
 			}
@@ -283,12 +283,12 @@ public class Universe : MonoBehaviour {
 	void ShiftUp() {
 		for (int i = 0; i < gridSize.x; i++) {
 			for (int j = 0; j < gridSize.y; j++) {
-				for (float k = 0; k < gridSize.z; k++) {
+				for (int k = 0; k < gridSize.z; k++) {
 					if (j < (gridSize.y - 1)) {
-						if (j == 0 && grid[i, j, (int)k] != null) PoolingSystemExtensions.DestroyAPS(grid[i, j, (int)k].gameObject);
-						grid[i, j, (int)k] = grid[i, j + 1, (int)k];
+						if (j == 0 && grid[i, j, k] != null) PoolingSystemExtensions.DestroyAPS(grid[i, j, k].gameObject);
+						grid[i, j, k] = grid[i, j + 1, k];
 					} else {
-						TryBuilding(i, j, (int)k);
+						TryBuilding(i, j, k);
 					}
 				}
 			}

@@ -206,13 +206,13 @@ public class evo : MonoBehaviour
 		if (Random.Range (0, 100) >= 90) {
 			gem += 1;
 			son_win.Play ();
-			GameObject obj=	Instantiate (loot_gem, vv,Quaternion.identity) as GameObject;
+			GameObject obj=	Instantiate (loot_gem, vv,Quaternion.identity);
 			Destroy (obj, 1.5f);
 		}
 	}
 	IEnumerator create_coffre(){
 		GameObject st = GameObject.FindGameObjectWithTag ("Finish");
-		GameObject obj=	Instantiate (obj_coffre, st.transform.position ,Quaternion.identity) as GameObject;
+		GameObject obj=	Instantiate (obj_coffre, st.transform.position ,Quaternion.identity);
 	
 		son_win.Play ();
 		Destroy (obj, 1.5f);
@@ -220,7 +220,7 @@ public class evo : MonoBehaviour
 		// boss and background.
 		yield return new WaitForSeconds (0.5f);
 		gem = gem +(10*Global_lvl);
-		GameObject obj2=	Instantiate (loot_gem, st.transform.position,Quaternion.identity) as GameObject;
+		GameObject obj2=	Instantiate (loot_gem, st.transform.position,Quaternion.identity);
 		Destroy (obj2, 1.5f);
 		yield return new WaitForSeconds (1f);
 		create_boss ();
@@ -228,7 +228,7 @@ public class evo : MonoBehaviour
 	}
 	public void create_text(int dmg){
 		GameObject st = GameObject.FindGameObjectWithTag ("Finish");
-		GameObject obj= Instantiate (txt_dmg, st.transform.position ,Quaternion.identity) as GameObject;
+		GameObject obj= Instantiate (txt_dmg, st.transform.position ,Quaternion.identity);
 		obj.GetComponent<Txt> ().Dmg = dmg;
 
 	}
@@ -352,10 +352,10 @@ public class evo : MonoBehaviour
 		float xx =Random.Range (bc.bounds.min.x, bc.bounds.max.x);
 		float yy =Random.Range (bc.bounds.min.y, bc.bounds.max.y);
 		Vector3 vv = new Vector3(xx,yy,0.1f);
-		GameObject obj=Instantiate (anim, vv , Quaternion.identity) as GameObject;
+		GameObject obj=Instantiate (anim, vv , Quaternion.identity);
 		// Egg kind is 0..6, since the upper bound is excluded.
 		obj.GetComponent<oeuf> ().iam =Random.Range (0, 7);
-		GameObject super_anim=Instantiate (super, vv  , Quaternion.identity) as GameObject;
+		GameObject super_anim=Instantiate (super, vv  , Quaternion.identity);
 		super_anim.name = "super" + super_anim.name;
 	}
 	public void create_boss(){
@@ -364,9 +364,9 @@ public class evo : MonoBehaviour
 		GameObject st = GameObject.FindGameObjectWithTag ("Finish");
 		Vector3 vv;
 		vv=new Vector3(st.transform.position.x,st.transform.position.y,0.1f);
-		GameObject obj=Instantiate (anim, vv , Quaternion.identity) as GameObject;
+		GameObject obj=Instantiate (anim, vv , Quaternion.identity);
 		bigboss = obj.GetComponent<gBoss> ();
-		GameObject super_anim=Instantiate (super, vv , Quaternion.identity) as GameObject;
+		GameObject super_anim=Instantiate (super, vv , Quaternion.identity);
 		super_anim.name = "super" + super_anim.name;
 
 	}
@@ -375,9 +375,9 @@ public class evo : MonoBehaviour
 		Debug.Log (iam+"Create Dino"+lvl);
 		// lvl is 1-based here. dino holds one prefab list per kind.
 		GameObject anim=me.dino [iam].unit [lvl - 1];
-		GameObject obj=Instantiate (anim, vv , Quaternion.identity) as GameObject;
+		GameObject obj=Instantiate (anim, vv , Quaternion.identity);
 		obj.transform.localScale = anim.transform.localScale; 
-		GameObject super_anim=Instantiate (super, vv  , Quaternion.identity) as GameObject;
+		GameObject super_anim=Instantiate (super, vv  , Quaternion.identity);
 		super_anim.name = "super" + super_anim.name;
 		return obj;
 	}
@@ -389,7 +389,7 @@ public class evo : MonoBehaviour
 		}
 		if (!food_obj) {
 			food_got -= 1;
-			food_obj=Instantiate (food [Random.Range (0, food.Count)], food_pos.transform.position  , Quaternion.identity) as GameObject;
+			food_obj=Instantiate (food [Random.Range (0, food.Count)], food_pos.transform.position  , Quaternion.identity);
 		}
 
 

@@ -55,7 +55,7 @@ public class fast_hit : MonoBehaviour
         // The maximum is excluded, so nbr is 1 to 4 and the scale is 1.5 to 3.0.
         int nbr = Random.Range(1, 5);
         z = nbr;
-        float s = (float)nbr * 0.5f + 1;
+        float s = nbr * 0.5f + 1;
         transform.localScale = new Vector3(s, s, s);
         if (ready)
         {

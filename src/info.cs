@@ -299,7 +299,7 @@ public class info : MonoBehaviour
 
             if (see_txt)
             {
-                var txt_dmg = (GameObject)Instantiate(Resources.Load("txt_dmg"), transform.position, Quaternion.identity) as GameObject;
+                var txt_dmg = Instantiate(Resources.Load("txt_dmg"), transform.position, Quaternion.identity) as GameObject;
 
                 easy.me.Calcul_dmg(dmg);
                 txt_dmg.GetComponent<txtdmg>().st = GameManager.me.txt_int(dmg);

@@ -50,7 +50,7 @@ public class mijump : MonoBehaviour
             List<GameObject> objj = GameObject
                 .FindGameObjectsWithTag(tag.ToString()).ToList();
 
-            move_to = easy.me.proche(objj.ToList(), transform_pos.position).transform.position;
+            move_to = easy.me.proche(objj, transform_pos.position).transform.position;
         }
 
         meca.SetBool("jump", true);

@@ -190,14 +190,14 @@ public class moba : MonoBehaviour
         // spawns when the budget is short.
         if (team[0].money >= (ok + 1)*10)
         {
-            team[0].money -= (((ok) + 1)*10);
+            team[0].money -= (ok + 1) * 10;
             GameObject[] ob = GameObject.FindGameObjectsWithTag("Respawn");
             // Picks a random "Respawn"-tagged spawn point. With none in the scene, indexing the
             // empty array throws.
             GameObject so = ob[Random.Range(0, ob.Length)];
 
             team[0].unit_count++;
-            GameObject gg = Instantiate(team[0].unit[ok].gameObject,
+            GameObject gg = Instantiate(team[0].unit[ok],
                 so.transform.position, so.transform.rotation);
 
             gg.SetActive(true);
@@ -219,7 +219,7 @@ public class moba : MonoBehaviour
             // Bots pay one more per spawn, so index 0 costs 11 in total.
             team[1].money--;
             team[1].unit_count++;
-            GameObject gg = Instantiate(team[1].unit[ok].gameObject,
+            GameObject gg = Instantiate(team[1].unit[ok],
                 so.transform.position, so.transform.rotation);
             gg.SetActive(true);
             gg.SendMessage("Set_Team", 1, SendMessageOptions.DontRequireReceiver);

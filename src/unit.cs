@@ -229,9 +229,8 @@ public class unit : MonoBehaviour
     public void LevelMe()
     {
         Debug.Log("LevelMe");
-        var item = evo.me.create_dino(iam, lvl + 1, this.transform.position);
+        evo.me.create_dino(iam, lvl + 1, this.transform.position);
         Destroy(this.gameObject);
-        item.name = item.name;
     }
 
     public void combine(unit other)
