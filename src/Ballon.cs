@@ -94,10 +94,9 @@ public class Ballon : MonoBehaviour
         Vector3 segVelocity = direction * speed * Time.deltaTime;
         int _c = 0;
         List<Vector3> us = new List<Vector3>();
-        var _gravity = Physics.gravity;
         // The inspector Gravity replaces Physics.gravity, and use_gravity can zero it inside the
         // loop.
-        _gravity = Gravity;
+        var _gravity = Gravity;
         for (int i = 1; i < segmentCount; i++)
         {
             // Step time is chosen so each step covers about segmentScale units; a zero velocity
@@ -214,7 +213,7 @@ public class Ballon : MonoBehaviour
 
         if (Instance_on_Shoot != null)
         {
-            var _g = Instantiate(Instance_on_Shoot, transform.position, Quaternion.identity);
+            Instantiate(Instance_on_Shoot, transform.position, Quaternion.identity);
         }
         action_shoot.Invoke();
         transform.LookAt(lookat.transform.position + offset_rotation);
@@ -289,7 +288,6 @@ public class Ballon : MonoBehaviour
             // Finds the path point nearest the ball and heads for the next one; 1000 is the start
             // bound for the search.
             var _d = 1000f;
-            var _p = Vector3.zero;
             Vector3 _v1 = transform.position;
             int _i = 0;
             int finaleI = 0;
@@ -299,7 +297,6 @@ public class Ballon : MonoBehaviour
                 if (_l < _d)
                 {
                     _d = _l;
-                    _p = pt;
                     finaleI = _i;
                 }
 
@@ -448,7 +445,7 @@ public class Ballon : MonoBehaviour
         {
             if (instance_When_Goal != null)
             {
-                var _g = Instantiate(instance_When_Goal, transform.position, transform.rotation);
+                Instantiate(instance_When_Goal, transform.position, transform.rotation);
             }
 
             // Goal1 counts for side 2 and Goal2 for side 1; Reset runs before but() so the score
@@ -463,7 +460,7 @@ public class Ballon : MonoBehaviour
         {
             if (instance_When_Goal != null)
             {
-                var _g = Instantiate(instance_When_Goal, transform.position, transform.rotation);
+                Instantiate(instance_When_Goal, transform.position, transform.rotation);
             }
 
             scor1++;

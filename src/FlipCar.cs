@@ -147,10 +147,6 @@ public class FlipCar : MonoBehaviour {
 			Quaternion rotation = Quaternion.LookRotation (rot);
 			rig.rotation = Quaternion.Lerp (transform.rotation, rotation ,Time.deltaTime *0.1f);
 			
-			
-			Vector3	velo = rig.angularVelocity;
-			rig.angularVelocity = velo;
-			
 		}
 	}
 	// A press is read once a frame: FixedUpdate may run no time or several times in one.

@@ -216,7 +216,6 @@ public class Mobu : MonoBehaviour
         pos.y = pos.y + 0.75f;
         easy.me.Particule_One[1].transform.position = pos;
         easy.me.Particule_One[1].transform.rotation = transform.rotation;
-        ParticleSystem pa = easy.me.Particule_One[1].GetComponentInChildren<ParticleSystem>();
 
         Sonman.me.play_sound(Sonnore.bonus, transform.position);
         // Kills three random enemies 0.1 s apart. A unit drawn twice is ignored by Set_Dead while

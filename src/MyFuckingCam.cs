@@ -147,8 +147,7 @@ public class MyFuckingCam : MonoBehaviour
 		Vector3 finaltarget = target.position +off_target- currentRotation * Vector3.forward * distance;
 		
 		transform.position = Vector3.Lerp(transform.position, finaltarget,heightDamping * Time.deltaTime);
-		Vector3 _h;
-		_h = new Vector3(transform.position.x,currentHeight, transform.position.z);
+		Vector3 _h = new Vector3(transform.position.x,currentHeight, transform.position.z);
 		_h += off;
 		// A non-zero fix_pos axis pins that axis; 0 means free, so a pin exactly at 0 is not
 		// possible.

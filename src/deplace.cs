@@ -231,9 +231,7 @@ public class deplace : MonoBehaviour
             if (Mathf.Abs(bh2) + Mathf.Abs(bv2) != 0)
             {
                 directionVector = new Vector3(bh2, 0.0f, bv2);
-                var targetRotation = Quaternion.LookRotation(directionVector);
-                        var targetEuler = targetRotation.eulerAngles + new Vector3(0, Camera.main.gameObject.transform.eulerAngles.y, 0);
-                        }
+            }
        
 
         }

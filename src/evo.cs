@@ -362,8 +362,7 @@ public class evo : MonoBehaviour
 		// The boss prefab cycles with the stage through the modulo.
 		GameObject anim=boss [Global_lvl % boss.Count];
 		GameObject st = GameObject.FindGameObjectWithTag ("Finish");
-		Vector3 vv;
-		vv=new Vector3(st.transform.position.x,st.transform.position.y,0.1f);
+		Vector3 vv=new Vector3(st.transform.position.x,st.transform.position.y,0.1f);
 		GameObject obj=Instantiate (anim, vv , Quaternion.identity);
 		bigboss = obj.GetComponent<gBoss> ();
 		GameObject super_anim=Instantiate (super, vv , Quaternion.identity);

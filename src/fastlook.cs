@@ -35,9 +35,8 @@ public class fastlook : MonoBehaviour
         }
         else
         {
-            Vector3 pos;
             // Keeping this object's own y makes it turn only around the vertical axis.
-            pos = new Vector3(player.position.x, transform.position.y, player.position.z);
+            Vector3 pos = new Vector3(player.position.x, transform.position.y, player.position.z);
             transform.LookAt(pos); last = pos;
         }
     }
