@@ -92,11 +92,11 @@ public class Ballon : MonoBehaviour
         // The start speed is scaled by this frame's deltaTime, so the same speed gives a different
         // path at a different frame rate.
         Vector3 segVelocity = direction * speed * Time.deltaTime;
-        int _c = 0;
-        List<Vector3> us = new List<Vector3>();
+        int hits = 0;
+        List<Vector3> kept = new List<Vector3>();
         // The inspector Gravity replaces Physics.gravity, and use_gravity can zero it inside the
         // loop.
-        var _gravity = Gravity;
+        var gravity = Gravity;
         for (int i = 1; i < segmentCount; i++)
         {
             // Step time is chosen so each step covers about segmentScale units; a zero velocity
@@ -105,17 +105,17 @@ public class Ballon : MonoBehaviour
 
             if (!use_gravity)
             {
-                _gravity = Vector3.zero;
+                gravity = Vector3.zero;
             }
 
-            segVelocity = segVelocity + _gravity * segTime;
+            segVelocity = segVelocity + gravity * segTime;
             RaycastHit hit;
             // The ray length is segmentScale, matching one step, so a hit means the step would
             // pass through a surface.
             if (Physics.Raycast(segments[i - 1], segVelocity, out hit, segmentScale, layer))
             {
                 _HitObject = hit.collider;
-                _c++;
+                hits++;
                 hit_point = hit.point;
                 {
                     segments[i] = segments[i - 1] + segVelocity.normalized * hit.distance;
@@ -129,14 +129,14 @@ public class Ballon : MonoBehaviour
                     // Keeps every point between 0.25 and 150 in height so the path never dips
                     // below the pitch.
                     segments[i].y = Mathf.Clamp(segments[i].y, 0.25f, 150f);
-                    if (_c <= Max_Collide)
+                    if (hits <= Max_Collide)
                     {
-                        us.Add(segments[i]);
+                        kept.Add(segments[i]);
                     }
 
                     // Removes the gravity for the part of the step not travelled before the
                     // bounce, then mirrors the velocity on the surface normal.
-                    segVelocity -= _gravity * (segmentScale - hit.distance) / segVelocity.magnitude;
+                    segVelocity -= gravity * (segmentScale - hit.distance) / segVelocity.magnitude;
                     segVelocity = Vector3.Reflect(segVelocity, hit.normal);
                 }
             }
@@ -154,9 +154,9 @@ public class Ballon : MonoBehaviour
                 }
 
                 segments[i].y = Mathf.Clamp(segments[i].y, 0.25f, 150f);
-                if (_c <= Max_Collide)
+                if (hits <= Max_Collide)
                 {
-                    us.Add(segments[i]);
+                    kept.Add(segments[i]);
                 }
             }
         }
@@ -164,10 +164,10 @@ public class Ballon : MonoBehaviour
         if (sightLine != null)
         {
             // Only the kept points are drawn, so the line stops at the last allowed bounce.
-            sightLine.SetVertexCount(us.Count);
-            for (int i = 0; i < us.Count; i++)
+            sightLine.SetVertexCount(kept.Count);
+            for (int i = 0; i < kept.Count; i++)
             {
-                sightLine.SetPosition(i, us[i]);
+                sightLine.SetPosition(i, kept[i]);
             }
         }
     }
@@ -259,10 +259,10 @@ public class Ballon : MonoBehaviour
 
         // Signed horizontal angles, in degrees, from the ball's forward to b1 and b2; positive is
         // to the right.
-        Vector3 _b1 = transform.InverseTransformPoint(b1.transform.position);
-        angle1 = Mathf.Atan2(_b1.x, _b1.z) * Mathf.Rad2Deg;
-        _b1 = transform.InverseTransformPoint(b2.transform.position);
-        angle2 = Mathf.Atan2(_b1.x, _b1.z) * Mathf.Rad2Deg;
+        Vector3 goal = transform.InverseTransformPoint(b1.transform.position);
+        angle1 = Mathf.Atan2(goal.x, goal.z) * Mathf.Rad2Deg;
+        goal = transform.InverseTransformPoint(b2.transform.position);
+        angle2 = Mathf.Atan2(goal.x, goal.z) * Mathf.Rad2Deg;
         if (follow != null)
         {
             follower = false;
@@ -287,20 +287,20 @@ public class Ballon : MonoBehaviour
             rig.useGravity = false;
             // Finds the path point nearest the ball and heads for the next one; 1000 is the start
             // bound for the search.
-            var _d = 1000f;
-            Vector3 _v1 = transform.position;
-            int _i = 0;
-            int finaleI = 0;
+            var best = 1000f;
+            Vector3 pos = transform.position;
+            int index = 0;
+            int nearest = 0;
             foreach (Vector3 pt in segments)
             {
-                float _l = Vector3.Distance(pt, _v1);
-                if (_l < _d)
+                float dist = Vector3.Distance(pt, pos);
+                if (dist < best)
                 {
-                    _d = _l;
-                    finaleI = _i;
+                    best = dist;
+                    nearest = index;
                 }
 
-                _i++;
+                index++;
             }
 
             // The flight ends within 0.25 of the last point; from then gravity applies.
@@ -311,9 +311,9 @@ public class Ballon : MonoBehaviour
             }
             else
             {
-                if (finaleI + 1 < segments.Length)
+                if (nearest + 1 < segments.Length)
                 {
-                    Vector3 target = segments[finaleI + 1];
+                    Vector3 target = segments[nearest + 1];
                     Vector3 direction = target - transform.position;
                     direction = direction.normalized;                   
                     rig.velocity = direction * Time.deltaTime * speed*boost;                                      
@@ -478,10 +478,10 @@ public class Ballon : MonoBehaviour
 
             if (follow != null)
             {
-                Vector3 _s = follow.transform.position;
+                Vector3 carrier = follow.transform.position;
                 // While carried, a "but" trigger counts only when the carrier is within 2 units of
                 // z = 0.
-                if (_s.z < 2f)
+                if (carrier.z < 2f)
                 {
                     if (follow.transform.position.z > -2f)
                     {

@@ -88,11 +88,11 @@ public class Ending : MonoBehaviour {
 			}
 		}
 	}
-	public delegate void FastEvent(int gg);
+	public delegate void FastEvent(int t);
 	 public static event FastEvent onatk;
 
-	public IEnumerator doatk(int gg){
-		if(onatk!=null)onatk(gg);
+	public IEnumerator doatk(int t){
+		if(onatk!=null)onatk(t);
         yield return new WaitForSeconds(0);
 	}
 

@@ -74,12 +74,12 @@ public class Mobu : MonoBehaviour
             (team + 1) % 2].all[Random.Range(
             0, mob.team[(team + 1) % 2].all.Count)].transform;
 
-        Vector3 dd = Goal.transform.position;
-        dd.x = dd.x + Random.Range(-30, 30);
-        dd.y = 0;
-        dd.z = dd.z + Random.Range(-30, 30);
+        Vector3 destination = Goal.transform.position;
+        destination.x = destination.x + Random.Range(-30, 30);
+        destination.y = 0;
+        destination.z = destination.z + Random.Range(-30, 30);
 
-        nav.SetDestination(dd);
+        nav.SetDestination(destination);
     }
 
     public void shoot()
@@ -133,11 +133,11 @@ public class Mobu : MonoBehaviour
         {
             return;
         }
-        Vector3 spee = rig.velocity;
+        Vector3 velocity = rig.velocity;
         // Damps rigidbody velocity toward zero by 5 units per second, so a 2 m/s push stops in 0.4
         // s.
-        spee = Vector3.MoveTowards(spee, Vector3.zero, Time.deltaTime * 5);
-        rig.velocity = spee;
+        velocity = Vector3.MoveTowards(velocity, Vector3.zero, Time.deltaTime * 5);
+        rig.velocity = velocity;
     }
     void Update()
     {
@@ -182,13 +182,13 @@ public class Mobu : MonoBehaviour
         easy.onbot -= onbot;
     }
 
-    public void onatk(int gg)
+    public void onatk(int t)
     {
         if (isdead)
         {
             return;
         }
-        if (team == gg)
+        if (team == t)
         {
             return;
         }
@@ -229,7 +229,7 @@ public class Mobu : MonoBehaviour
         }
     }
 
-    public void ondef(int gg)
+    public void ondef(int t)
     {
         if (isdead)
         {
@@ -243,7 +243,7 @@ public class Mobu : MonoBehaviour
         StartCoroutine("SpecialShoot");
     }
 
-    public void onboost(int gg)
+    public void onboost(int t)
     {
         if (isdead)
         {
@@ -275,7 +275,7 @@ public class Mobu : MonoBehaviour
         nav.angularSpeed = nav.angularSpeed /2;
     }
 
-    public void onbot(int gg)
+    public void onbot(int t)
     {
         if (isdead)
         {

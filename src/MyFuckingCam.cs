@@ -107,8 +107,8 @@ public class MyFuckingCam : MonoBehaviour
 	{
 		// inpos must be a valid index into super_position, which is only filled when use_super is
 		// set.
-		Vector3 _p = super_position[inpos].transform.position;
-		transform.position=Vector3.MoveTowards(transform.position, _p, Time.deltaTime *speed);
+		Vector3 spot = super_position[inpos].transform.position;
+		transform.position=Vector3.MoveTowards(transform.position, spot, Time.deltaTime *speed);
 		transform.LookAt (target.transform.position);
 	}
 	
@@ -147,25 +147,25 @@ public class MyFuckingCam : MonoBehaviour
 		Vector3 finaltarget = target.position +off_target- currentRotation * Vector3.forward * distance;
 		
 		transform.position = Vector3.Lerp(transform.position, finaltarget,heightDamping * Time.deltaTime);
-		Vector3 _h = new Vector3(transform.position.x,currentHeight, transform.position.z);
-		_h += off;
+		Vector3 position = new Vector3(transform.position.x,currentHeight, transform.position.z);
+		position += off;
 		// A non-zero fix_pos axis pins that axis; 0 means free, so a pin exactly at 0 is not
 		// possible.
 		if (fix_pos.x!=0)
 		{
-			_h.x = fix_pos.x;
+			position.x = fix_pos.x;
 		}
 
 		if (fix_pos.y!=0)
 		{
-			_h.y = fix_pos.y;
+			position.y = fix_pos.y;
 		}
 		
 		if (fix_pos.z!=0)
 		{
-			_h.z = fix_pos.z;
+			position.z = fix_pos.z;
 		}
-		transform.position = _h;
+		transform.position = position;
 
 		
 

@@ -8,7 +8,7 @@ using UnityEngine.AI;
 public class deplace : MonoBehaviour
 {
     private info inf;
-    private cible cc;
+    private cible cib;
 
     public Transform hit_pos;
     public float bh, bv;
@@ -59,7 +59,7 @@ public class deplace : MonoBehaviour
 
         // cible and info are read from the root, so this component may sit on a child object.
         // Start assumes info exists, because inf.iam is read without a null check.
-        cc = transform.root.GetComponent<cible>();
+        cib = transform.root.GetComponent<cible>();
         inf = transform.root.GetComponentInChildren<info>();
 
         if (meca == null && gameObject.GetComponentInChildren<Animator>() != null)
@@ -109,9 +109,9 @@ public class deplace : MonoBehaviour
 
     public void navaction()
     {
-        if(cc.Target!=null && nav!= null)
+        if(cib.Target!=null && nav!= null)
         {
-            nav.SetDestination(cc.Target.transform.position);
+            nav.SetDestination(cib.Target.transform.position);
         }
     }
 
@@ -151,7 +151,7 @@ public class deplace : MonoBehaviour
             }
 
             // In automatic mode, facing is blended toward the target and Rotate is skipped.
-            if (automatique&& cc.Target!=null) lookme(cc.Target);
+            if (automatique&& cib.Target!=null) lookme(cib.Target);
 
             move(); // Moove
         }
@@ -208,10 +208,10 @@ public class deplace : MonoBehaviour
         {
             // Without a target, automatic mode does nothing this step, and gravity is not applied
             // either.
-            if (cc.Target == null) return;
+            if (cib.Target == null) return;
             
             float turnspeed = 5;
-            Vector3 relativePos = transform.InverseTransformPoint(cc.Target.transform.position);
+            Vector3 relativePos = transform.InverseTransformPoint(cib.Target.transform.position);
             float angle = Mathf.Atan2(relativePos.x, relativePos.z) * Mathf.Rad2Deg;
             // The turn is clamped to -1..1. At a turnspeed of 5, any angle of 0.2 degrees or more
             // already saturates to full turn.
@@ -311,7 +311,7 @@ public class deplace : MonoBehaviour
 
         directionVector.x -= 0.3f * Mathf.Sign(directionVector.x);
 
-        Vector3 playerToMouse = transform.forward;
+        Vector3 facing = transform.forward;
         
         if (directionVector != Vector3.zero)
         {
@@ -319,11 +319,11 @@ public class deplace : MonoBehaviour
         }
 
         // speed_rotation is used inverted here, so larger values turn slower. It must not be zero.
-        playerToMouse = Vector3.RotateTowards(playerToMouse, linearTargetDirection, Time.deltaTime * (1 / speed_rotation), 1);
+        facing = Vector3.RotateTowards(facing, linearTargetDirection, Time.deltaTime * (1 / speed_rotation), 1);
         
-        playerToMouse.y = 0f;
+        facing.y = 0f;
 
-        transform.rotation = Quaternion.LookRotation(playerToMouse);
+        transform.rotation = Quaternion.LookRotation(facing);
     }
       
 
@@ -341,13 +341,13 @@ public class deplace : MonoBehaviour
         }
     }
 
-    public void lookme(GameObject tt)
+    public void lookme(GameObject target)
     {
-        if (tt != null)
+        if (target != null)
         {
-            Vector3 pos2 = tt.transform.position - transform.position;
-           pos2.y = 0.0f;
-           Quaternion targetRotation = Quaternion.LookRotation(pos2);
+            Vector3 direction = target.transform.position - transform.position;
+           direction.y = 0.0f;
+           Quaternion targetRotation = Quaternion.LookRotation(direction);
            transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, Time.deltaTime* speed_rotation);
             
         }
@@ -363,11 +363,11 @@ public class deplace : MonoBehaviour
         int mask = 1 << this.gameObject.layer;
         mask = ~mask;
 
-        Vector3 ppp = transform.position;
+        Vector3 origin = transform.position;
         // The ray is cast 0.35 up and only 0.5 ahead, which detects walls directly in front.
-        ppp.y += 0.35f;
+        origin.y += 0.35f;
 
-        if (Physics.Raycast(ppp, transform.forward, out hit, 0.5f, mask))
+        if (Physics.Raycast(origin, transform.forward, out hit, 0.5f, mask))
         {
             ground.surfaceNormal = Vector3.Lerp(ground.surfaceNormal, hit.normal, ground.lerpSpeed * Time.deltaTime);
 

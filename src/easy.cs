@@ -119,27 +119,27 @@ public class easy : MonoBehaviour
         yield return null;
     }
 
-    public IEnumerator doatk(int gg)
+    public IEnumerator doatk(int t)
     {
-        if (onatk != null) onatk(gg);
+        if (onatk != null) onatk(t);
         yield return new WaitForSeconds(0);
     }
 
-    public IEnumerator dodef(int gg)
+    public IEnumerator dodef(int t)
     {
-        if (ondef != null) ondef(gg);
+        if (ondef != null) ondef(t);
         yield return new WaitForSeconds(0);
     }
 
-    public IEnumerator doboost(int gg)
+    public IEnumerator doboost(int t)
     {
-        if (onboost != null) onboost(gg);
+        if (onboost != null) onboost(t);
         yield return new WaitForSeconds(0);
     }
 
-    public IEnumerator dobot(int gg)
+    public IEnumerator dobot(int t)
     {
-        if (onbot != null) onbot(gg);
+        if (onbot != null) onbot(t);
         yield return new WaitForSeconds(0);
     }
 

@@ -112,9 +112,9 @@ public class info : MonoBehaviour
 
         if (Canvas != null)
         {
-            GameObject kk = Instantiate(Canvas, transform.position, Quaternion.identity);
-            kk.transform.SetParent(transform);
-            kk.SetActive(true);
+            GameObject panel = Instantiate(Canvas, transform.position, Quaternion.identity);
+            panel.transform.SetParent(transform);
+            panel.SetActive(true);
         }
 
         if (Skill != null)
@@ -162,11 +162,11 @@ public class info : MonoBehaviour
             }
 
             // Bots take the next weapon in the list after the player's, wrapping with the modulo.
-            GameObject th = GameManager.me.weapon[(GameManager.me.inweapon + i) % GameManager.me.weapon.Count].iam;
-            Transform skso = Instantiate(th.transform, bone.transform.localPosition, Quaternion.identity);
-            skso.transform.parent = bone.transform;     
-            skso.transform.localEulerAngles = Vector3.zero;
-            skso.transform.localPosition = Vector3.zero;
+            GameObject prefab = GameManager.me.weapon[(GameManager.me.inweapon + i) % GameManager.me.weapon.Count].iam;
+            Transform weapon = Instantiate(prefab.transform, bone.transform.localPosition, Quaternion.identity);
+            weapon.transform.parent = bone.transform;     
+            weapon.transform.localEulerAngles = Vector3.zero;
+            weapon.transform.localPosition = Vector3.zero;
         }
 
 
@@ -475,7 +475,7 @@ public class info : MonoBehaviour
     {
         if (team == 0)
         {
-            bool wase = select;
+            bool was_selected = select;
             if (easy.me.iam == gameObject)
             {
                 select = true;
@@ -485,7 +485,7 @@ public class info : MonoBehaviour
 
             if (!select)
             {
-                if (wase)
+                if (was_selected)
                 {
                     if (cib != null)
                     {

@@ -17,7 +17,7 @@ public class mijump : MonoBehaviour
     public bool destroy;
     public Animator meca;
     public CharacterController car;
-    Transform t;
+    Transform helper;
     public Transform transform_pos;
     public Ease eas;
     public Tagg tag;
@@ -26,9 +26,9 @@ public class mijump : MonoBehaviour
 
     IEnumerator Start()
     {
-        // The helper t carries the DOTween path. The character itself is not tweened, so the
+        // The helper carries the DOTween path. The character itself is not tweened, so the
         // CharacterController still resolves collisions.
-        t = new GameObject().transform;
+        helper = new GameObject().transform;
         meca = gameObject.GetComponentInChildren<Animator>();
         if (gameObject.GetComponentInChildren<CharacterController>() != null) {
             car = gameObject.GetComponentInChildren<CharacterController>();
@@ -47,22 +47,22 @@ public class mijump : MonoBehaviour
         // move_to set by the caller.
         if (tag != Tagg.NONE)
         {
-            List<GameObject> objj = GameObject
+            List<GameObject> targets = GameObject
                 .FindGameObjectsWithTag(tag.ToString()).ToList();
 
-            move_to = easy.me.proche(objj, transform_pos.position).transform.position;
+            move_to = easy.me.proche(targets, transform_pos.position).transform.position;
         }
 
         meca.SetBool("jump", true);
-        t.transform.position = transform.position;
-        t.transform.rotation = transform.rotation;
+        helper.transform.position = transform.position;
+        helper.transform.rotation = transform.rotation;
 
 
 
         DOTween.Init();
         Sequence mySequence = DOTween.Sequence();
         mySequence.SetEase<Sequence>(eas);
-        mySequence.Append(t.DOJump(move_to, hauteur, 1, durer, false));
+        mySequence.Append(helper.DOJump(move_to, hauteur, 1, durer, false));
         mySequence.SetLoops(0);
         mySequence.Play();
         // after() clears inair and send_dmg once the tween's duration has passed, so a jump lasts
@@ -110,7 +110,7 @@ public class mijump : MonoBehaviour
 
             // The step is the gap to the helper times speed, not scaled by deltaTime. With speed 5
             // and a 0.2 gap, the call asks for a 1 unit move.
-            Vector3 dir_xz = (t.transform.position - transform.position) * speed;
+            Vector3 dir_xz = (helper.transform.position - transform.position) * speed;
             car.Move(dir_xz);
             magnitude_y = Mathf.Lerp(magnitude_y, car.velocity.y, 0.01f);
         }

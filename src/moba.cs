@@ -184,48 +184,48 @@ public class moba : MonoBehaviour
         }
     }
 
-    public void player_create(int ok)
+    public void player_create(int kind)
     {
-        // Unit index ok costs (ok + 1) * 10, so index 0 costs 10 and index 2 costs 30. Nothing
+        // Unit kind costs (kind + 1) * 10, so kind 0 costs 10 and kind 2 costs 30. Nothing
         // spawns when the budget is short.
-        if (team[0].money >= (ok + 1)*10)
+        if (team[0].money >= (kind + 1)*10)
         {
-            team[0].money -= (ok + 1) * 10;
-            GameObject[] ob = GameObject.FindGameObjectsWithTag("Respawn");
+            team[0].money -= (kind + 1) * 10;
+            GameObject[] spawns = GameObject.FindGameObjectsWithTag("Respawn");
             // Picks a random "Respawn"-tagged spawn point. With none in the scene, indexing the
             // empty array throws.
-            GameObject so = ob[Random.Range(0, ob.Length)];
+            GameObject spawn = spawns[Random.Range(0, spawns.Length)];
 
             team[0].unit_count++;
-            GameObject gg = Instantiate(team[0].unit[ok],
-                so.transform.position, so.transform.rotation);
+            GameObject clone = Instantiate(team[0].unit[kind],
+                spawn.transform.position, spawn.transform.rotation);
 
-            gg.SetActive(true);
-            gg.SendMessage("Set_Team", 0, SendMessageOptions.DontRequireReceiver);
+            clone.SetActive(true);
+            clone.SendMessage("Set_Team", 0, SendMessageOptions.DontRequireReceiver);
             // Layer 8 marks player units and layer 9 marks bot units.
-            gg.layer = 8;
-            gg.name = "pla";
-            team[0].all.Add(gg);
+            clone.layer = 8;
+            clone.name = "pla";
+            team[0].all.Add(clone);
         }
     }
 
-    public void bot_create(int ok)
+    public void bot_create(int kind)
     {
-        if (team[1].money >= (ok + 1) * 10)
+        if (team[1].money >= (kind + 1) * 10)
         {
-            team[1].money -= (ok + 1) * 10;
-            GameObject[] ob = GameObject.FindGameObjectsWithTag("Finish");
-            GameObject so = ob[Random.Range(0, ob.Length)];
+            team[1].money -= (kind + 1) * 10;
+            GameObject[] spawns = GameObject.FindGameObjectsWithTag("Finish");
+            GameObject spawn = spawns[Random.Range(0, spawns.Length)];
             // Bots pay one more per spawn, so index 0 costs 11 in total.
             team[1].money--;
             team[1].unit_count++;
-            GameObject gg = Instantiate(team[1].unit[ok],
-                so.transform.position, so.transform.rotation);
-            gg.SetActive(true);
-            gg.SendMessage("Set_Team", 1, SendMessageOptions.DontRequireReceiver);
-            gg.layer = 9;
-            gg.name = "bot";
-            team[1].all.Add(gg);
+            GameObject clone = Instantiate(team[1].unit[kind],
+                spawn.transform.position, spawn.transform.rotation);
+            clone.SetActive(true);
+            clone.SendMessage("Set_Team", 1, SendMessageOptions.DontRequireReceiver);
+            clone.layer = 9;
+            clone.name = "bot";
+            team[1].all.Add(clone);
         }
     }
 
@@ -239,21 +239,21 @@ public class moba : MonoBehaviour
 
         // The modulo keeps the item index inside obj. For example, item 7 with 5 prefabs picks
         // prefab 2.
-        GameObject p = obj[GameManager.me.item_stuff[t] % obj.Count];
-        GameObject[] ob = GameObject.FindGameObjectsWithTag("Respawn");
-        GameObject so = ob[Random.Range(0, ob.Length)];
+        GameObject prefab = obj[GameManager.me.item_stuff[t] % obj.Count];
+        GameObject[] spawns = GameObject.FindGameObjectsWithTag("Respawn");
+        GameObject spawn = spawns[Random.Range(0, spawns.Length)];
 
         team[0].money--;
         team[0].unit_count++;
-        GameObject gg = Instantiate(p,
-            so.transform.position, so.transform.rotation);
+        GameObject clone = Instantiate(prefab,
+            spawn.transform.position, spawn.transform.rotation);
 
-        gg.SendMessage("Set_Boss", t, SendMessageOptions.DontRequireReceiver);
-        gg.SendMessage("Set_Team", 0, SendMessageOptions.DontRequireReceiver);
-        gg.SetActive(true);
-        boss_life[t] = gg;
+        clone.SendMessage("Set_Boss", t, SendMessageOptions.DontRequireReceiver);
+        clone.SendMessage("Set_Team", 0, SendMessageOptions.DontRequireReceiver);
+        clone.SetActive(true);
+        boss_life[t] = clone;
         change[t].GetComponent<Image>().color = new Color(1, 1, 1, 0.5f);
-        team[0].all.Add(gg);
+        team[0].all.Add(clone);
     }
 
     public void create_fleche(int t)
@@ -261,13 +261,13 @@ public class moba : MonoBehaviour
         // Throws from a random unit of team t toward a point within -30..29 units of the other
         // team's goal on x and z, at y = 0. An empty all list throws here.
         Vector3 from = team[t].all[Random.Range(0, team[t].all.Count)].transform.position;
-        Vector3 di = team[(t + 1) % 2].goal.position;
-        di.x = di.x + Random.Range(-30, 30);
-        di.y = 0;
-        di.z = di.z + Random.Range(-30, 30);
-        GameObject gg = Instantiate(grenadier, from, Random.rotation);
-        ggrenade p = gg.GetComponent<ggrenade>();
-        p.target = di;
+        Vector3 aim = team[(t + 1) % 2].goal.position;
+        aim.x = aim.x + Random.Range(-30, 30);
+        aim.y = 0;
+        aim.z = aim.z + Random.Range(-30, 30);
+        GameObject clone = Instantiate(grenadier, from, Random.rotation);
+        ggrenade grenade = clone.GetComponent<ggrenade>();
+        grenade.target = aim;
 
     }
 
@@ -279,20 +279,20 @@ public class moba : MonoBehaviour
         StartCoroutine("use_def", 0);
     }
 
-    public IEnumerator use_def(int gg)
+    public IEnumerator use_def(int t)
     {
 
-        // Four random units of team gg each get ondef, 0.15 seconds apart. The same unit can be
+        // Four random units of team t each get ondef, 0.15 seconds apart. The same unit can be
         // drawn more than once.
         for (int i = 0; i < 4; i++)
         {
-            GameObject riam = team[gg].all
-                [Random.Range(0, team[gg].all.Count)];
+            GameObject picked = team[t].all
+                [Random.Range(0, team[t].all.Count)];
 
-            Mobu perso = riam.GetComponent<Mobu>();
+            Mobu perso = picked.GetComponent<Mobu>();
           
 
-            perso.ondef(gg);
+            perso.ondef(t);
             yield return new WaitForSeconds(0.15f);
         }
     }
@@ -300,15 +300,15 @@ public class moba : MonoBehaviour
     public void BossDead()
     {
         // A button whose boss is gone is restored; one whose boss lives stays dimmed.
-        foreach (ChangeLook si in change)
+        foreach (ChangeLook button in change)
         {
-            if (boss_life[System.Array.IndexOf(change, si)] == null)
+            if (boss_life[System.Array.IndexOf(change, button)] == null)
             {
-                si.GetComponent<Image>().color = new Color(1, 1, 1, 1.0f);
+                button.GetComponent<Image>().color = new Color(1, 1, 1, 1.0f);
             }
             else
             {
-                si.GetComponent<Image>().color = new Color(1, 1, 1, 0.5f);
+                button.GetComponent<Image>().color = new Color(1, 1, 1, 0.5f);
             }
         }
 
