@@ -61,11 +61,11 @@ public class Ending : MonoBehaviour {
 		if(hide_canvas){
 			Canva = new List<Canvas>(FindObjectsOfType<Canvas> ());   
 			// Keeps this screen's own canvas visible while hiding every other one.
-			Canva = Canva.Where(EnemyChar => EnemyChar.gameObject != this.gameObject).ToList(); 
+			Canva = Canva.Where(canvas => canvas.gameObject != this.gameObject).ToList(); 
 
 
-			foreach (var _item in Canva) {
-				_item.gameObject.SetActive(false);	
+			foreach (var canvas in Canva) {
+				canvas.gameObject.SetActive(false);	
 
 			}
 		}
@@ -78,12 +78,12 @@ public class Ending : MonoBehaviour {
 		}
 		if(destroy_boss){
 
-			var route = new List<info>(FindObjectsOfType<info>() );      
-			route = route.Where(EnemyChar => EnemyChar.bot == true).ToList(); 
+			var bots = new List<info>(FindObjectsOfType<info>() );      
+			bots = bots.Where(inf => inf.bot == true).ToList(); 
 
-			foreach(var _item in route){
-				if(_item.bot){
-					Destroy(_item.transform.root.gameObject);
+			foreach(var inf in bots){
+				if(inf.bot){
+					Destroy(inf.transform.root.gameObject);
 				}
 			}
 		}
@@ -148,9 +148,9 @@ public class Ending : MonoBehaviour {
 		if(player_dead){  restart_level = true; }
 		if(active_end ){
 			if(!restart_level){
-				foreach (var _item in Canva) {
-					if(_item != null){
-						_item.gameObject.SetActive(true);	
+				foreach (var canvas in Canva) {
+					if(canvas != null){
+						canvas.gameObject.SetActive(true);	
 
 					}
 				}
@@ -166,8 +166,8 @@ public class Ending : MonoBehaviour {
 					easy.me.combo = 0;		
 				}
 				if(easy.me.car!=null){
-					foreach (var _item in easy.me.car.GetComponentsInChildren<info>()) {
-						_item.dead = false;
+					foreach (var inf in easy.me.car.GetComponentsInChildren<info>()) {
+						inf.dead = false;
 					}
 				}	
 			}else{
@@ -191,8 +191,8 @@ public class Ending : MonoBehaviour {
 			yield return new WaitForSeconds(0.25f);
 			int score = easy.me.score + easy.me.score_distance;
 			if(easy.me.inpot.Count != 0)
-			foreach (var _item in easy.me.inpot) {
-				score+=_item.score;
+			foreach (var inpot in easy.me.inpot) {
+				score+=inpot.score;
 			}
 			GameManager.me.ilvl += ilvl;
 			// A round worth zero or less still shows and awards 10.

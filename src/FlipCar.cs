@@ -95,16 +95,16 @@ public class FlipCar : MonoBehaviour {
 
 		
 		
-		int		amt = 0;
+		int		grounded = 0;
 		foreach (WheelCollider wheel in m_Wheels)
 		{
 			if (wheel.isGrounded)
-				++amt;
+				++grounded;
 		}
 		
-		bool	gr = ground;
+		bool	was_ground = ground;
 		
-		if (amt == 0)
+		if (grounded == 0)
 		{
 			ground = false;
 		}
@@ -137,7 +137,7 @@ public class FlipCar : MonoBehaviour {
 		{
 		
 			// Clears spin only on the landing step.
-			if (ground != gr)
+			if (ground != was_ground)
 			{
 				rig.angularVelocity = Vector3.zero;
 			}

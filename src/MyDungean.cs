@@ -24,19 +24,19 @@ public class MyDungean : MonoBehaviour {
         }
 
 		// Finds the smallest x under parent, including parent itself.
-		float dis = 5000;
+		float min_x = 5000;
 
         foreach (Transform element in parent.gameObject.GetComponentsInChildren<Transform>())
         {
-            if (dis > element.position.x)
+            if (min_x > element.position.x)
             {
-                dis = element.position.x;
+                min_x = element.position.x;
             }
         }
 
-        Debug.Log("x" + dis);
+        Debug.Log("x" + min_x);
 
-		if (dis < -400)
+		if (min_x < -400)
 		{
 			transform.position = Vector3.zero;
 		}

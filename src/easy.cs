@@ -143,11 +143,11 @@ public class easy : MonoBehaviour
         yield return new WaitForSeconds(0);
     }
 
-    public GameObject proche(List<GameObject> arrayPlayers, Vector3 pos)
+    public GameObject proche(List<GameObject> candidates, Vector3 pos)
     {
-        GameObject tmpObj = null;
+        GameObject nearest = null;
         float distance = 1000;
-        foreach (GameObject b in arrayPlayers)
+        foreach (GameObject b in candidates)
         {
             if (b != null)
             {
@@ -155,11 +155,11 @@ public class easy : MonoBehaviour
                 if (curDistance < distance)
                 {
                     distance = curDistance;
-                    tmpObj = b;
+                    nearest = b;
                 }
             }
         }
-        return tmpObj;
+        return nearest;
     }
 
     public void Calcul_dmg(float dmg)

@@ -140,7 +140,7 @@ public class evo : MonoBehaviour
 		// Only Player-tagged objects that carry a unit are saved, so eggs are not kept across
 		// sessions.
 		List<GameObject> arrayPlayers = GameObject.FindGameObjectsWithTag ("Player").ToList ();
-		arrayPlayers = arrayPlayers.Where(EnemyChar => EnemyChar.GetComponent<unit>() != null).ToList();
+		arrayPlayers = arrayPlayers.Where(player => player.GetComponent<unit>() != null).ToList();
 
 		igot_lvl = new List<int> ();
 		igot_dino = new List<int> ();
@@ -151,24 +151,24 @@ public class evo : MonoBehaviour
 		saveProgress ();
 	}
 	public void spriterange(){
-		var actorsOnStage = FindObjectsOfType<SpriteRenderer> ().ToList ();
-		for (int i = 0; i < actorsOnStage.Count; i++) {
+		var sprites = FindObjectsOfType<SpriteRenderer> ().ToList ();
+		for (int i = 0; i < sprites.Count; i++) {
 		}
 	}
 	public void checklvl(){
-		var Enemyinarena = FindObjectsOfType<unit> ().ToList ();
+		var units = FindObjectsOfType<unit> ().ToList ();
 		int count = 0;
-		float find = 0;
-		foreach (unit b in Enemyinarena) {
+		float income = 0;
+		foreach (unit b in units) {
 			if (b != null) {
 				count += 1;
 				// fire_by_lvl is indexed by creature kind. Each tick adds the sum plus Global_lvl:
 				// units earning 2 and 3 at stage 4 add 9.
-				find += fire_by_lvl [b.iam];
+				income += fire_by_lvl [b.iam];
 
 			}
 		}
-		fire = fire + find+Global_lvl;
+		fire = fire + income+Global_lvl;
 	}
 	public void play_sound(){
 		son_base [Random.Range (0, son_base.Count)].Play ();
@@ -181,11 +181,11 @@ public class evo : MonoBehaviour
 		txt_fire.text = ((int)fire).ToString();
 		if (Last_Big_Select!=null&&inpos==2) {
 			Menu_atk.SetActive (true);
-			int find = Last_Big_Select.GetComponent<unit> ().iam;
+			int kind = Last_Big_Select.GetComponent<unit> ().iam;
 			// Level text comes from cost_buy and defence from bigdef, both indexed by the selected
 			// creature's kind.
-			txtlvl.text=cost_buy[find].ToString();
-			txtdef.text=bigdef [find].ToString ();
+			txtlvl.text=cost_buy[kind].ToString();
+			txtdef.text=bigdef [kind].ToString ();
 			txtvie.text=Last_Big_Select.GetComponent<unit>().vie.ToString();
 			icon.sprite = Last_Big_Select.GetComponent<SpriteRenderer> ().sprite;
 		} else 
@@ -211,8 +211,8 @@ public class evo : MonoBehaviour
 		}
 	}
 	IEnumerator create_coffre(){
-		GameObject st = GameObject.FindGameObjectWithTag ("Finish");
-		GameObject obj=	Instantiate (obj_coffre, st.transform.position ,Quaternion.identity);
+		GameObject spot = GameObject.FindGameObjectWithTag ("Finish");
+		GameObject obj=	Instantiate (obj_coffre, spot.transform.position ,Quaternion.identity);
 	
 		son_win.Play ();
 		Destroy (obj, 1.5f);
@@ -220,15 +220,15 @@ public class evo : MonoBehaviour
 		// boss and background.
 		yield return new WaitForSeconds (0.5f);
 		gem = gem +(10*Global_lvl);
-		GameObject obj2=	Instantiate (loot_gem, st.transform.position,Quaternion.identity);
+		GameObject obj2=	Instantiate (loot_gem, spot.transform.position,Quaternion.identity);
 		Destroy (obj2, 1.5f);
 		yield return new WaitForSeconds (1f);
 		create_boss ();
 		change_backround ();
 	}
 	public void create_text(int dmg){
-		GameObject st = GameObject.FindGameObjectWithTag ("Finish");
-		GameObject obj= Instantiate (txt_dmg, st.transform.position ,Quaternion.identity);
+		GameObject spot = GameObject.FindGameObjectWithTag ("Finish");
+		GameObject obj= Instantiate (txt_dmg, spot.transform.position ,Quaternion.identity);
 		obj.GetComponent<Txt> ().Dmg = dmg;
 
 	}
@@ -243,8 +243,8 @@ public class evo : MonoBehaviour
 			pub_ready = false;
 		}
 		// Prices are refreshed before toggling, so a menu that opens shows current costs.
-		var actorsOnStage = FindObjectsOfType<Txtevo> ().ToList ();
-		foreach (Txtevo b in actorsOnStage) {
+		var texts = FindObjectsOfType<Txtevo> ().ToList ();
+		foreach (Txtevo b in texts) {
 			b.refresh();
 		}
 		// Pressing the button again closes the menu it opened.
@@ -264,8 +264,8 @@ public class evo : MonoBehaviour
 			Invoke ("set_pub_ready", 60);
 			pub_ready = false;
 		}
-		var actorsOnStage = FindObjectsOfType<Txtevo> ().ToList ();
-		foreach (Txtevo b in actorsOnStage) {
+		var texts = FindObjectsOfType<Txtevo> ().ToList ();
+		foreach (Txtevo b in texts) {
 			b.refresh();
 		}
 
@@ -285,8 +285,8 @@ public class evo : MonoBehaviour
 			Invoke ("set_pub_ready", 60);
 			pub_ready = false;
 		}
-		var actorsOnStage = FindObjectsOfType<Txtevo> ().ToList ();
-		foreach (Txtevo b in actorsOnStage) {
+		var texts = FindObjectsOfType<Txtevo> ().ToList ();
+		foreach (Txtevo b in texts) {
 			b.refresh();
 		}
 
@@ -342,17 +342,17 @@ public class evo : MonoBehaviour
 
 	public void create_oeuf(){
 		List<GameObject> arrayPlayers = GameObject.FindGameObjectsWithTag ("Player").ToList ();
-		arrayPlayers = arrayPlayers.Where(EnemyChar => EnemyChar.GetComponent<oeuf>() != null).ToList();
+		arrayPlayers = arrayPlayers.Where(player => player.GetComponent<oeuf>() != null).ToList();
 		// At most 20 eggs can be in the scene. Extra calls do nothing.
 		if (arrayPlayers.Count >= 20) {
 			return;	
 		}
-		GameObject anim=oeuf [Random.Range (0, oeuf.Count)];
+		GameObject prefab=oeuf [Random.Range (0, oeuf.Count)];
 		BoxCollider bc=block_pos [0].GetComponent<BoxCollider> ();
 		float xx =Random.Range (bc.bounds.min.x, bc.bounds.max.x);
 		float yy =Random.Range (bc.bounds.min.y, bc.bounds.max.y);
 		Vector3 vv = new Vector3(xx,yy,0.1f);
-		GameObject obj=Instantiate (anim, vv , Quaternion.identity);
+		GameObject obj=Instantiate (prefab, vv , Quaternion.identity);
 		// Egg kind is 0..6, since the upper bound is excluded.
 		obj.GetComponent<oeuf> ().iam =Random.Range (0, 7);
 		GameObject super_anim=Instantiate (super, vv  , Quaternion.identity);
@@ -360,10 +360,10 @@ public class evo : MonoBehaviour
 	}
 	public void create_boss(){
 		// The boss prefab cycles with the stage through the modulo.
-		GameObject anim=boss [Global_lvl % boss.Count];
-		GameObject st = GameObject.FindGameObjectWithTag ("Finish");
-		Vector3 vv=new Vector3(st.transform.position.x,st.transform.position.y,0.1f);
-		GameObject obj=Instantiate (anim, vv , Quaternion.identity);
+		GameObject prefab=boss [Global_lvl % boss.Count];
+		GameObject spot = GameObject.FindGameObjectWithTag ("Finish");
+		Vector3 vv=new Vector3(spot.transform.position.x,spot.transform.position.y,0.1f);
+		GameObject obj=Instantiate (prefab, vv , Quaternion.identity);
 		bigboss = obj.GetComponent<gBoss> ();
 		GameObject super_anim=Instantiate (super, vv , Quaternion.identity);
 		super_anim.name = "super" + super_anim.name;
@@ -373,9 +373,9 @@ public class evo : MonoBehaviour
 	public GameObject create_dino(int iam, int lvl,Vector3 vv){
 		Debug.Log (iam+"Create Dino"+lvl);
 		// lvl is 1-based here. dino holds one prefab list per kind.
-		GameObject anim=me.dino [iam].unit [lvl - 1];
-		GameObject obj=Instantiate (anim, vv , Quaternion.identity);
-		obj.transform.localScale = anim.transform.localScale; 
+		GameObject prefab=me.dino [iam].unit [lvl - 1];
+		GameObject obj=Instantiate (prefab, vv , Quaternion.identity);
+		obj.transform.localScale = prefab.transform.localScale; 
 		GameObject super_anim=Instantiate (super, vv  , Quaternion.identity);
 		super_anim.name = "super" + super_anim.name;
 		return obj;
@@ -488,7 +488,7 @@ public class evo : MonoBehaviour
 			List<GameObject> arrayPlayers = GameObject.FindGameObjectsWithTag ("Player").ToList ();
 			if (inpos == 0) {
 				// In the egg view, only eggs can be picked.
-				arrayPlayers = arrayPlayers.Where (EnemyChar => EnemyChar.GetComponent<oeuf> () != null).ToList ();
+				arrayPlayers = arrayPlayers.Where (player => player.GetComponent<oeuf> () != null).ToList ();
 
 			}
 			GameObject find= easy.me.proche (arrayPlayers, touchPosition);

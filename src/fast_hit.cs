@@ -113,34 +113,34 @@ public class fast_hit : MonoBehaviour
     {
         // Nothing is scored before ready, so setup calls never count.
         if (!ready) return;
-        fast_hit[] categories = FindObjectsOfType<fast_hit>();
-        int yes1 = 0;
-        int yes2 = 0;
-        int yes3 = 0;
-        int yes4 = 0;
+        fast_hit[] all = FindObjectsOfType<fast_hit>();
+        int same_mat = 0;
+        int same_move = 0;
+        int same_speed = 0;
+        int same_scale = 0;
 
-        for (int i = 0; i < categories.Length; i++)
+        for (int i = 0; i < all.Length; i++)
         {
-            if (categories[i] != this)
+            if (all[i] != this)
             {
 
-                if (a == categories[i].a) { yes1++; }
-                if (b == categories[i].b) { yes2++; }
-                if (c == categories[i].c) { yes3++; }
-                if (z == categories[i].z) { yes4++; }
+                if (a == all[i].a) { same_mat++; }
+                if (b == all[i].b) { same_move++; }
+                if (c == all[i].c) { same_speed++; }
+                if (z == all[i].z) { same_scale++; }
             }
         }
         // Each other character that shares this one's scale or material adds 10 points.
-        easy.me.score += yes4 * 10;
-        easy.me.score += yes1 * 10;
+        easy.me.score += same_scale * 10;
+        easy.me.score += same_mat * 10;
 
         int wins = 0;
         // A win needs every other character to share both the material and the scale. Any miss
         // resets wins to 0.
-        if (yes1 + 1 == categories.Length) { wins += 1; } else { wins = 0; }
-        if (yes4 + 1 == categories.Length) { wins += 1; } else { wins = 0; }
+        if (same_mat + 1 == all.Length) { wins += 1; } else { wins = 0; }
+        if (same_scale + 1 == all.Length) { wins += 1; } else { wins = 0; }
 
-        print(yes4 + "zz " + categories.Length);
+        print(same_scale + "zz " + all.Length);
         if (wins == 2)
         {
             easy.me.score *= 2;

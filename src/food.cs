@@ -30,21 +30,21 @@ public class food : MonoBehaviour {
 			evo.me.create_food ();
 		}
 	}
-	public GameObject proche(List<GameObject> arrayPlayers, Vector3 pos){
-		GameObject tmpObj=null;
+	public GameObject proche(List<GameObject> candidates, Vector3 pos){
+		GameObject nearest=null;
 
 		// Objects 1000 or more units away are never chosen. An empty list returns null.
 		float distance = 1000;
-		foreach (GameObject b  in arrayPlayers)
+		foreach (GameObject b  in candidates)
 		{ 
 			if (b != null) {
 				float curDistance = UnityEngine.Vector3.Distance(b.transform.position, pos);
 				if( curDistance < distance ){
 					distance = curDistance;
-					tmpObj = b;
+					nearest = b;
 				}
 			}
 		}
-		return tmpObj;
+		return nearest;
 	}
 }

@@ -12,11 +12,11 @@ public class mecaenable : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        int andy = meca.GetCurrentAnimatorStateInfo(0).shortNameHash;
+        int state = meca.GetCurrentAnimatorStateInfo(0).shortNameHash;
 
         // Value moves toward 1 at 3 per second while the atk state plays, taking about a third of
         // a second. Otherwise it falls back toward 0.
-        if (andy == Animator.StringToHash("atk"))
+        if (state == Animator.StringToHash("atk"))
         {
             value = Mathf.MoveTowards(value, 1, Time.deltaTime*3);
             return;
