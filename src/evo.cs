@@ -449,7 +449,6 @@ public class evo : MonoBehaviour
 	private void On_TouchStart(Gesture gesture)
 	{
 		if (Select != null && gesture.pickedObject != null) {
-;
 		}
 	}
 

@@ -240,9 +240,9 @@ public class info : MonoBehaviour
     {
         Hit(50);
     }
-    public void takethis(float dd)
+    public void takethis(float dmg)
     {
-        Hit(dd);
+        Hit(dmg);
     }
     public void takedmg(info action)
     {
